@@ -1,0 +1,151 @@
+namespace XmlHelpers
+{
+	using System;
+	using System.Globalization;
+	using System.Xml;
+
+	/// <summary>
+	///  Read data from xml file
+	/// </summary>
+	internal class XmlAttributeReader
+	{
+		/// <summary>
+		///  Constrcutor
+		/// </summary>
+		public XmlAttributeReader()
+		{
+		}
+
+		/// <summary>
+		///  Compare the node name with the given name, ignoring case
+		/// </summary>
+		/// <param name="e"> XML node </param>
+		/// <param name="m"> name </param>
+		/// <returns> Is equal </returns>
+		public static bool HasName(XmlNode e, string m)
+		{
+ 			// A null node or name throws.
+ 			return e.Name.ToLower() == m.ToLower();
+		}
+
+		public static string GetAttributeValue(XmlNode e, string m)
+		{
+		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 if (xmlAttr != null)
+		 {
+			 return xmlAttr.Value;
+		 }
+
+		 // A missing attribute gives the same result as an empty one.
+		 return "";
+		}
+
+		public static int GetIntAttribute(XmlNode e, string m)
+		{
+		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 int result;
+
+		 if (xmlAttr != null)
+		 {
+			 if (int.TryParse(xmlAttr.Value, out result))
+			 {
+				 return result;
+			 }
+		 }
+
+		 // A missing or non-integer value gives 0, the same as a literal "0".
+		 return 0;
+		}
+
+		public static double GetDoubleAttribute(XmlNode e, string m)
+		{
+		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 double result;
+
+		 if (xmlAttr != null)
+		 {
+			 // The en-US format makes '.' the decimal separator whatever the machine culture.
+			 // NumberStyles.Any also accepts group separators, so "1,234.5" reads as 1234.5.
+			 if (double.TryParse(xmlAttr.Value, NumberStyles.Any, (new CultureInfo("en-US", false)).NumberFormat, out result))
+			 {
+				 return result;
+			 }
+		 }
+
+		 return 0D;
+		}
+
+		public static bool GetBoolAttribute(XmlNode e, string m)
+		{
+		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+
+		 if (xmlAttr != null)
+		 {
+			 switch (xmlAttr.Value)
+			 {
+				 // Only the exact lowercase text "true" counts; "True" or "1" give false.
+				 case "true":
+					 return true;
+			 }
+		 }
+
+		 return false;
+		}
+
+		public static object GetAttributeOrNull(XmlNode e, string m)
+		{
+		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+
+		 if (xmlAttr != null)
+		 {
+			 int result;
+			 // A non-zero integer comes back boxed as int. "0", an empty value and a missing
+			 // attribute all give null, and any other text comes back as a string.
+			 if (int.TryParse(xmlAttr.Value, out result))
+			 {
+ 				 if (result != 0)
+				 {
+ 					 return result;
+				 }
+			 }
+			 else
+			 {
+				 if (xmlAttr.Value != "")
+				 {
+					 return xmlAttr.Value;
+				 }
+			 }	
+		 }
+
+		 return null;
+		}
+
+		public static bool ValuesEqual(object e, object m)
+		{
+		 // Values of different runtime types are never equal, so int 5 and "5" differ. Only int
+		 // and string are compared; any other type gives false, and a null argument throws.
+		 if (e.GetType().Equals(m.GetType()))
+		 {
+			 if (e.GetType().Equals(typeof(int)))
+			 {
+				 if ((int) e == (int) m)
+				 {
+					 return true;
+				 }
+			 }
+			 else
+			 {
+				 if (e.GetType().Equals(typeof(string)))
+				 {
+					 if ((string) e == (string) m)
+					 {
+						 return true;
+					 }
+				 }
+			 }
+		 }
+
+		 return false;
+		}
+	}
+}

@@ -1,0 +1,238 @@
+using System;
+using System.Diagnostics;
+using System.Collections;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
+using System.Security.Principal;
+
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+
+namespace Autodesk.TELRETIA.Common
+{
+    //Internal object
+    public class TELRETIARemotingServerItem: MarshalByRefObject
+    {
+        public string Name;
+    }
+
+    public class TELRETIARemotingServer : MarshalByRefObject
+    {
+        public int Counter;
+        public object ServerObject;
+    }
+
+    public class TELRETIARemoting : MarshalByRefObject
+    {
+        // REMOTING BEGIN
+
+        //Channel
+        static IpcChannel Channel;
+
+        //data
+        TELRETIARemotingServerItem ItemRef = new TELRETIARemotingServerItem();
+        Dictionary<string, object> ObjectsRef = new Dictionary<string, object>();
+
+        public TELRETIARemotingServerItem GetItem()
+        {
+ 	        return ItemRef;
+        }
+
+        public bool RegisterObject(string Name, object Object)
+        {
+            if (ObjectsRef.ContainsKey(Name))
+                ObjectsRef[Name] = Object;
+            else
+                ObjectsRef.Add(Name, Object);
+            return true;
+        }
+
+        public object GetObject(string Name)
+        {
+            if (ObjectsRef.ContainsKey(Name))
+                return ObjectsRef[Name];
+            return null;
+        }
+
+        public bool UnRegisterObject(string Name)
+        {
+            if (ObjectsRef.ContainsKey(Name))
+            {
+                ObjectsRef.Remove(Name);
+                return true;
+            }
+            return false;
+        }
+
+        public object WaitForObject(string Name, long WaitTime)
+        {
+            while (true)
+            {
+                if (GetObject(Name) != null)
+                    break;
+                Application.DoEvents();
+            }
+            return GetObject(Name);
+        }
+
+        public object Connect(string Name, string Arguments, long WaitTime)
+        {
+            return null;
+        }
+
+        #region Server Statics
+
+        public static void ServerStart()
+        {
+            TELRETIAEnvironment Env = new TELRETIAEnvironment();
+            string ServerPath = System.IO.Path.Combine(Env.GetPath(TELRETIAEnvironment.PathType.Engine), "AREXNet.exe");
+            Process.Start(ServerPath);
+
+            while (true)
+            {
+                if (ServerExists())
+                    break;
+                Thread.Sleep(100);
+            }
+
+            if (Channel != null)
+            {
+                ChannelServices.UnregisterChannel(Channel);
+                Channel = null;
+            }
+        }
+
+        public static void ServerStop()
+        {
+            Process[] procs = Process.GetProcessesByName("AREXNet");
+            if (procs != null)
+            {
+                if (procs.Length > 0)
+                {
+                    foreach (Process proc in procs)
+                    {
+                       proc.Kill();
+                    }
+                }
+            }
+            if (Channel != null)
+            {
+                ChannelServices.UnregisterChannel(Channel);
+                Channel = null;
+            }
+        }
+
+        public static bool ServerExists()
+        {
+            Process[] procs = Process.GetProcessesByName("AREXNet");
+
+
+            if (procs == null)
+                return false;
+            else
+            {
+                if (procs != null)
+                    if (procs.Length < 1)
+                        return false;
+            }
+
+            bool WaitOn = false;
+            while (!WaitOn)
+            {
+                try
+                {
+                    TELRETIARemotingServer RemotingServer = GetRemotingServer();
+                    if (RemotingServer != null)
+                        WaitOn = true;
+                }
+                catch { }
+                Thread.Sleep(100);
+            }
+
+            return true;
+        }
+
+        public static void ServerRegister()
+        {
+            if (Channel == null)
+            {
+                BinaryClientFormatterSinkProvider clientProv = null;
+                BinaryServerFormatterSinkProvider serverProv = new BinaryServerFormatterSinkProvider();
+                serverProv.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+                IDictionary props = new Hashtable();
+                props["portName"] = "localhost:9191";
+                props["authorizedGroup"] = WindowsIdentity.GetCurrent().Name;
+                props["exclusiveAddressUse"] = true;
+
+                Channel = new IpcChannel(props, clientProv, serverProv);
+                ChannelServices.RegisterChannel(Channel, false);
+
+                //Register WellKnown ServiceType 
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(TELRETIARemoting), "TELRETIARemoting", WellKnownObjectMode.Singleton);
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(TELRETIARemotingServer), "TELRETIARemotingServer", WellKnownObjectMode.Singleton);
+            }
+        }
+
+        public static TELRETIARemoting GetRemoting()
+        {
+            object remoteObjectG = Activator.GetObject(typeof(TELRETIARemoting), "ipc://localhost:9191/TELRETIARemoting");
+            if (remoteObjectG != null)
+                if (remoteObjectG.GetType().Equals(typeof(TELRETIARemoting)))
+                    return (TELRETIARemoting)remoteObjectG;
+            return null;
+        }
+
+        public static TELRETIARemotingServer GetRemotingServer()
+        {
+            object remoteObjectG = Activator.GetObject(typeof(TELRETIARemotingServer), "ipc://localhost:9191/TELRETIARemotingServer");
+            if (remoteObjectG != null)
+                if (remoteObjectG.GetType().Equals(typeof(TELRETIARemotingServer)))
+                    return (TELRETIARemotingServer)remoteObjectG;
+            return null;
+        }
+
+        public static TELRETIARemoting ConnectClient()
+        {
+            if (!ServerExists())
+                ServerStart();
+
+            if (Channel == null)
+            {
+                BinaryClientFormatterSinkProvider clientProv = new BinaryClientFormatterSinkProvider();
+                BinaryServerFormatterSinkProvider serverProv = null;
+                IDictionary props = new Hashtable();
+
+                Channel = new IpcChannel(props, clientProv, serverProv);
+                ChannelServices.RegisterChannel(Channel, false);
+            }
+
+            TELRETIARemoting rem = GetRemoting();
+            if (rem != null)
+            {
+                TELRETIARemotingServer RemotingServer = GetRemotingServer();
+                if (RemotingServer != null)
+                    RemotingServer.Counter++;
+
+                return rem;
+            }
+            return null;
+        }
+
+        public static void DisConnectClient()
+        {
+            TELRETIARemotingServer RemotingServer = GetRemotingServer();
+            if (RemotingServer != null)
+            {
+                RemotingServer.Counter--;
+                if (RemotingServer.Counter <= 1)
+                    ServerStop();
+            }
+        }
+
+        #endregion
+
+        // REMOTING END
+    }
+}
