@@ -243,12 +243,12 @@ namespace Autodesk.TELRETIA.Math
                 var decimalSeparator = DecimalSeparatorConversion;
 
                 // Builds a digit mask from Precision. For 0.01: "0.01", drop the last character
-                // and append "0" to get "0.00", then turn every "1" into "0". Only the count of
+                // and append "0" to get "0.00", then turn every digit into "0". Only the count of
                 // decimal places survives, so 0.25 also gives "0.00". The culture's separator
                 // becomes "." because the mask is read as a custom format string.
                 var strData = string.Format(FormatPrecisionString, Precision);
                 strData = strData.Replace(decimalSeparator, ".").Remove(strData.Length - 1) + "0";
-                strData = strData.Replace("1", "0");
+                strData = System.Text.RegularExpressions.Regex.Replace(strData, "[1-9]", "0");
 
                 if (Exponential)
                 {

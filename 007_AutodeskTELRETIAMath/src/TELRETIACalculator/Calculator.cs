@@ -80,6 +80,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
             var output = new ArrayList();
             var opstack = new ArrayList();
             var tempstr = "";
+            var previous = ' ';
 
             var infix_converted_separator = "" + separator;
             // With "." as the separator this is a no-op. Commas are also collected into number
@@ -130,7 +131,8 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
                         }
                         else if (current == '-' && (char) opstack[opstack.Count - 1] == '(')
                         {
-                            if (tempstr == "")
+                            // Binary only when the minus does not follow "(" itself: "(3-2)".
+                            if (previous != '(')
                             {
                                 opstack.Add('-');
                                 break;
@@ -196,6 +198,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
                         opstack.RemoveAt(opstack.Count - 1);
                         break;
                 }
+                previous = current;
             }
             if (tempstr.Length > 0)
                 output.Add(tempstr);
@@ -294,7 +297,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
                 }
                 else
                 {
-                    input[i] = ((string) input[i]).Replace(".", Thread.CurrentThread.CurrentUICulture.NumberFormat.CurrencyDecimalSeparator);
+                    input[i] = ((string) input[i]).Replace(".", Thread.CurrentThread.CurrentCulture.NumberFormat.CurrencyDecimalSeparator);
                     // double.Parse throws on a malformed token such as "1.2.3".
                     var numb = double.Parse((string) input[i]);
                     results.Add(numb);
