@@ -425,7 +425,7 @@ namespace TELRETIA.Common
             try
             {
 
-                System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog();
+                System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog(TELRETIALogger.LOG_NAME);
 
                 /* We want to test if either AREX or any of the versions of Revit Extensions has been registered */
                 if (!System.Diagnostics.EventLog.Exists(TELRETIALogger.LOG_NAME) && !System.Diagnostics.EventLog.Exists(this.srcName))
@@ -435,7 +435,9 @@ namespace TELRETIA.Common
                     // Creating an event source needs administrator rights; failure is caught and
                     // returns false, which sends the message to the file.
                     System.Diagnostics.EventLog.CreateEventSource(eventSrc);
-                    eventLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1);
+                    // Mono's event log keeps no overflow policy and refuses to set one.
+                    try { eventLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1); }
+                    catch (System.NotSupportedException) { }
                 }
 
                 eventLog.Source = LOG_TELRETIA;

@@ -146,11 +146,14 @@ namespace TELRETIA.Common
         
         public RegistryKey GetEngineKey(bool Version)
         {
+            // Read before the main key is opened: GetEngineVersion closes the main key, and on Mono
+            // that closes every open handle of it.
+            string EngineVersion = Version ? GetEngineVersion() : "";
             RegistryKey Key = GetEngineMainKey();
             if (Key != null)
             {
                 if (Version)
-                    return Key.OpenSubKey(GetEngineVersion());
+                    return Key.OpenSubKey(EngineVersion);
                 else
                     return Key;
             }
@@ -191,7 +194,11 @@ namespace TELRETIA.Common
 		    Modules, 			//Path to Modules
 		    Resources, 		//Path to Resources
 		    Configuration,    //Path to Configuration
-		    AssemblyCache 	//Path to AssemblyCache
+		    AssemblyCache, 	//Path to AssemblyCache
+		    Help, 			//Path to Help
+		    Graphics, 		//Path to Graphics
+		    eProduct, 		//Path to a product (the Engine branch with a context name)
+		    Bin 			//Path to Engine binaries (the Engine branch)
 	    }
         #endregion
 
@@ -250,7 +257,7 @@ namespace TELRETIA.Common
                 MainKey = MainKey.OpenSubKey("Directories");
                 if (MainKey != null)
                 {
-                    if (Path == RegPathType.Engine)
+                    if (Path == RegPathType.Engine || Path == RegPathType.eProduct || Path == RegPathType.Bin)
                     {
                         object valueRaw = MainKey.GetValue(ContextName);
                         if (valueRaw != null)
@@ -298,6 +305,17 @@ namespace TELRETIA.Common
                             OutPath = System.IO.Path.Combine(OutPath, "Configuration");
                         }
                     }
+                    if (Path == RegPathType.Help || Path == RegPathType.Graphics)
+                    {
+                        object valueRaw = MainKey.GetValue(ContextName);
+                        if (valueRaw != null)
+                        {
+                            OutPath = (string)valueRaw;
+                            if (ContextName != "Engine" && DedicatedPath != null && DedicatedPath != "")
+                                OutPath = CombineVersionName(OutPath, DedicatedPath);
+                            OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
+                        }
+                    }
                 }
             }
             return OutPath;
@@ -331,6 +349,8 @@ namespace TELRETIA.Common
                     OutPath = System.IO.Path.Combine(OutPath, "Configuration");
                 if (Path == RegPathType.Resources)
                     OutPath = System.IO.Path.Combine(OutPath, GetResourcesName());
+                if (Path == RegPathType.Help || Path == RegPathType.Graphics)
+                    OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
             }
 
             return OutPath;
@@ -409,6 +429,8 @@ namespace TELRETIA.Common
                                 OutPath = System.IO.Path.Combine(OutPath, "Configuration");
                             if (Path == RegPathType.Resources)
                                 OutPath = System.IO.Path.Combine(OutPath, GetResourcesName());
+                            if (Path == RegPathType.Help || Path == RegPathType.Graphics)
+                                OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
                         }
                         if (System.IO.Directory.Exists(OutPath))
                         {

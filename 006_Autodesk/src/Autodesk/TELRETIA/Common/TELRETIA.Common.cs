@@ -29,6 +29,13 @@ namespace Autodesk.TELRETIA.Common
     }
 
     /// <summary>
+    /// Interface of the extension manager; the engine hands it on in its context.
+    /// </summary>
+    public interface IREXManager
+    {
+    }
+
+    /// <summary>
     /// Interface of the unit system.
     /// </summary>
     public interface IREXUnits
@@ -351,12 +358,6 @@ namespace Autodesk.TELRETIA.Common
     /// <param name="sender">Generator of event.</param>
     /// <param name="e">Descriptor of arguments.</param>
     public delegate void TELRETIAErrorsEventHandler(Object sender, TELRETIAErrorsEventArgs e);
-    /// <summary>
-    /// Is invoked when events from TELRETIA Engine is sended.
-    /// </summary>
-    /// <param name="sender">Event raiser.</param>
-    /// <param name="e">TELRETIAEventArgs event parameters.</param>
-    public delegate void TELRETIAProgressEventHandler(Object sender, TELRETIAProgressEventArgs e);
 
     /// <summary>
     /// Event invoked when the engine Items destroyed.

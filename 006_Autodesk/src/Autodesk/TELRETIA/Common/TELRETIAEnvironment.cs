@@ -18,7 +18,11 @@ namespace Autodesk.TELRETIA.Common
 			Modules,
 			Resources,
 			Configuration,
-			AssemblyCache
+			AssemblyCache,
+			Help,
+			Graphics,
+			eProduct,
+			Bin
 		};
 
 		public TELRETIAEnvironment()
@@ -214,7 +218,7 @@ namespace Autodesk.TELRETIA.Common
 		{
 			TELRETIAContext C = new TELRETIAContext();
 			TELRETIAContext.Set(ref C, ref Context);
-			bool Result = LoadEngine(ref C);
+			bool Result = LoadProduct(ref C);
 			TELRETIAContext.Set(ref Context, ref C);
 			return Result;
 		}
@@ -241,14 +245,14 @@ namespace Autodesk.TELRETIA.Common
 		public void StopService()
 		{
 			// GetProcessesByName takes the name without the .exe extension.
-			System.Diagnostics.Process [] Services = System.Diagnostics.Process.GetProcessesByName(@"AREXService");
+			System.Diagnostics.Process [] Services = TELRETIARemoting.GetProcessesByName(@"AREXService");
 			
 			try
 			{
 				if (Services.Length > 0)
 				{
 					foreach (System.Diagnostics.Process P in Services)
-						P.Close();
+						P.Kill();
 				}
 			}
 			catch(Exception)
@@ -394,7 +398,7 @@ namespace Autodesk.TELRETIA.Common
 			catch (Exception Ex)
 			{
 				TELRETIALogger.Set(@"Engine");
-				TELRETIALogger.Log(TELRETIAErrors.ErrorCode.eENGINE_LOAD_ENV, CommentMsg + @" / " + EnginePath + @" / " + Ex.Message);
+				TELRETIALogger.Log(TELRETIAErrors.ErrorCode.eENGINE_LOAD_ENGINE, CommentMsg + @" / " + EnginePath + @" / " + Ex.Message);
 				return false;
 			}
 			

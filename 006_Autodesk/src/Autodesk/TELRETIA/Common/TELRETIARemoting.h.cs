@@ -106,7 +106,7 @@ namespace Autodesk.TELRETIA.Common
 
         public static void ServerStop()
         {
-            Process[] procs = Process.GetProcessesByName("AREXNet");
+            Process[] procs = GetProcessesByName("AREXNet");
             if (procs != null)
             {
                 if (procs.Length > 0)
@@ -126,7 +126,7 @@ namespace Autodesk.TELRETIA.Common
 
         public static bool ServerExists()
         {
-            Process[] procs = Process.GetProcessesByName("AREXNet");
+            Process[] procs = GetProcessesByName("AREXNet");
 
 
             if (procs == null)
@@ -152,6 +152,29 @@ namespace Autodesk.TELRETIA.Common
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Process.GetProcessesByName, which on Mono names every managed program after the runtime
+        /// (mono-sgen): there a program is also found by the file it runs, in its command line.
+        /// </summary>
+        internal static Process[] GetProcessesByName(string Name)
+        {
+            Process[] procs = Process.GetProcessesByName(Name);
+            if (procs.Length > 0 || Type.GetType("Mono.Runtime") == null)
+                return procs;
+
+            return Array.FindAll(Process.GetProcesses(), delegate(Process P)
+            {
+                try
+                {
+                    foreach (string Arg in System.IO.File.ReadAllText("/proc/" + P.Id + "/cmdline").Split('\0'))
+                        if (System.IO.Path.GetFileName(Arg.Replace('\\', '/')) == Name + ".exe")
+                            return true;
+                }
+                catch { }
+                return false;
+            });
         }
 
         public static void ServerRegister()
