@@ -1,8 +1,5 @@
 using System;
 
-// Import
-using TELRETIA.Common.Code;
-
 namespace TELRETIA.Common
 {
     /// <summary>
