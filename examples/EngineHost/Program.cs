@@ -41,7 +41,8 @@ namespace EngineHost
         static void Main()
         {
             WriteInstallKeys(AppDomain.CurrentDomain.BaseDirectory);
-            TELRETIAEnvironment env = new TELRETIAEnvironment();
+            // The engine's dedicated version name: product and module folders carry it ("Robot 2009").
+            TELRETIAEnvironment env = new TELRETIAEnvironment("2009");
             Console.WriteLine("Engine version: {0} ({1})", env.GetEngineVersion(), env.GetVersionName());
             Console.WriteLine("Language: {0} / {1}", env.GetLanguage(), env.GetCultureInfo());
             Console.WriteLine("Engine folder: " + env.GetPath(TELRETIAEnvironment.PathType.Engine));

@@ -32,7 +32,7 @@ namespace TELRETIA.Tests
         public EngineTests()
         {
             Sandbox.Init();
-            env = new TELRETIAEnvironment();
+            env = new TELRETIAEnvironment("2009");
         }
 
         static TELRETIAContext RobotContext()
@@ -54,8 +54,8 @@ namespace TELRETIA.Tests
             Assert.Equal(engine, env.GetPath(TELRETIAEnvironment.PathType.Bin));
             Assert.Equal(Path.Combine(Sandbox.Engine, "Configuration"), env.GetPath(TELRETIAEnvironment.PathType.Configuration));
             Assert.Equal(Path.Combine(Sandbox.Engine, "en-US"), env.GetPath(TELRETIAEnvironment.PathType.Resources));
-            Assert.Equal(Path.Combine(Sandbox.Engine, "Robot") + "\\", env.GetPath(TELRETIAEnvironment.PathType.eProduct, "Robot"));
-            Assert.Equal(Path.Combine(Path.Combine(Sandbox.Engine, "Robot"), "Graphics"), env.GetPath(TELRETIAEnvironment.PathType.Graphics, "Robot"));
+            Assert.Equal(Path.Combine(Sandbox.Engine, "Robot 2009") + "\\", env.GetPath(TELRETIAEnvironment.PathType.eProduct, "Robot"));
+            Assert.Equal(Path.Combine(Path.Combine(Sandbox.Engine, "Robot 2009"), "Graphics"), env.GetPath(TELRETIAEnvironment.PathType.Graphics, "Robot"));
             Assert.EndsWith("Frame\\Help", env.GetModulePath(TELRETIAEnvironment.PathType.Help, "Frame").Replace("\\/", "\\"));
             Assert.Equal("", env.GetPath(TELRETIAEnvironment.PathType.Engine, "NoSuchProduct"));
         }
@@ -156,7 +156,7 @@ namespace TELRETIA.Tests
         [Fact]
         public void StandardExtensionLoadsFromItsModuleFolder()
         {
-            string module = Path.Combine(Path.Combine(Sandbox.Engine, "Modules"), "Tests");
+            string module = Path.Combine(Path.Combine(Sandbox.Engine, "Modules 2009"), "Tests");
             if (Directory.Exists(module))
                 Directory.Delete(module, true);
             Assert.Null(env.LoadStandardExtension("Tests"));
@@ -203,7 +203,7 @@ namespace TELRETIA.Tests
         [Fact]
         public void AssembliesResolveFromTheEngineFolders()
         {
-            Directory.CreateDirectory(Path.Combine(Path.Combine(Sandbox.Engine, "Modules"), "Shared"));
+            Directory.CreateDirectory(Path.Combine(Path.Combine(Sandbox.Engine, "Modules 2009"), "Shared"));
             string assemblies = Directory.CreateDirectory(Path.Combine(Sandbox.Engine, "Assemblies")).FullName;
             Assembly library = typeof(Autodesk.TELRETIA.Math.TELRETIAConversion).Assembly;
             File.Copy(library.Location, Path.Combine(assemblies, Path.GetFileName(library.Location)), true);

@@ -40,7 +40,22 @@ namespace TELRETIA.AREXSystem
       // The dialog is created up front, so every property and Step call below can reach it before
       // Show is ever called.
       progressDialog = new TELRETIA.AREXService.Resources.Dialogs.Progress();
+      progressDialog.ProgressEventHandler += Progress_OnBreak;
       telretiaSystem = System;
+    }
+
+    /// <summary>
+    /// Forwards the dialog's Break to this progress's subscribers.
+    /// </summary>
+    private void Progress_OnBreak(object sender, TELRETIA.AREXService.Resources.Dialogs.ProgressEventArgs e)
+    {
+      if (ProgressEventHandler != null)
+      {
+        TELRETIAProgressEventArgs rexe = new TELRETIAProgressEventArgs();
+        rexe.Progress = this;
+        rexe.Break = e.Break;
+        ProgressEventHandler(this, rexe);
+      }
     }
 
     #endregion //Constructor
@@ -101,7 +116,10 @@ namespace TELRETIA.AREXSystem
       // When CloseProgress returns true, the closed dialog is replaced by a new one. The steps,
       // labels, buttons and external controls set before are not carried over to it.
       if(progressDialog.CloseProgress())
+      {
         progressDialog = new TELRETIA.AREXService.Resources.Dialogs.Progress();
+        progressDialog.ProgressEventHandler += Progress_OnBreak;
+      }
     }
 
     //--------

@@ -5,7 +5,7 @@ using System.Threading;
 using TELRETIA.AREXService.Resources.Dialogs;
 using TELRETIA.AREXService.Resources.Strings;
 using Autodesk.TELRETIA.Common;
-using TELRETIA.Common.Windows;
+using TELRETIA.Common;
 
 namespace TELRETIA.AREXSystem
 {
@@ -64,7 +64,7 @@ namespace TELRETIA.AREXSystem
       // GetSystem is read through mTask, so mTask must be assigned before this line.
       StartProgress.SetIcon(mTask.GetSystem().Resources.EngineIcon());
 
-      StartProgress.ProgressEventHandler += new TELRETIA.AREXService.Resources.Dialogs.ProgressEventHandler(Progress_OnCancel);
+      StartProgress.ProgressEventHandler += new TELRETIA.AREXService.Resources.Dialogs.ProgressEventHandler(mTask.Progress_OnCancel);
 
       // The parent is the one chosen by Show; when no parent was passed it wraps the process main
       // window handle.
@@ -74,24 +74,23 @@ namespace TELRETIA.AREXSystem
       // ShowProgress.
       mTask.SetProgress(StartProgress);
 
-      // After this, Progress_OnCancel reads a null mTask, so any cancel raised later must not get
-      // here.
+      // Progress_OnCancel belongs to the task itself, so a cancel raised later still finds it.
       mTask = null;
     }
 
     /// <summary>
-    /// Static handler that forwards the dialog's cancel as TELRETIAProgressEventArgs, copying only
-    /// Break. The sender is the task in mTask.
+    /// Forwards the dialog's cancel as TELRETIAProgressEventArgs, copying only Break. The sender is
+    /// this task.
     /// </summary>
-    private static void Progress_OnCancel(object sender, ProgressEventArgs e)
+    private void Progress_OnCancel(object sender, ProgressEventArgs e)
     {
-      if (mTask.eProgressEventHandler != null)
+      if (this.eProgressEventHandler != null)
       {
         TELRETIAProgressEventArgs rexe = new TELRETIAProgressEventArgs();
 
         rexe.Break = e.Break;
 
-        mTask.eProgressEventHandler(mTask, rexe);
+        this.eProgressEventHandler(this, rexe);
       }
     }
 
@@ -142,7 +141,7 @@ namespace TELRETIA.AREXSystem
       }
       else
       {
-        Parent = new MyNativeWindow(Process.GetCurrentProcess().MainWindowHandle);
+        Parent = new HWnd(Process.GetCurrentProcess().MainWindowHandle);
       }
 
       Task.Parent = (IWin32Window)Parent;

@@ -9,7 +9,7 @@ using TELRETIA.AREXService.Resources.Strings;
 using Autodesk.TELRETIA.Common;
 using TELRETIA.Common.Import;
 
-using TELRETIA.Common.Log;
+using TELRETIA.Common;
 using TELRETIA.Common.PlugIns;
 using TELRETIA.Common.Settings;
 
@@ -62,9 +62,9 @@ namespace TELRETIA.AREXSystem
 
     private void ApplicationThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
     {
-      LocalLog.StartLog("Engine");
+      TELRETIALogger.Set("Engine");
 
-      LocalLog.WriteException(LocalLog.LogType.Error, "Unhandled exception!", e.Exception);
+      TELRETIALogger.Log(TELRETIALogger.Level.ERROR, "Unhandled exception!", e.Exception);
     }
 
 
@@ -145,9 +145,9 @@ namespace TELRETIA.AREXSystem
       }
       catch (Exception e)
       {
-        LocalLog.StartLog("Engine");
+        TELRETIALogger.Set("Engine");
 
-        LocalLog.WriteException(LocalLog.LogType.Error, "Internal exception - method NavigatorProt!", e);
+        TELRETIALogger.Log(TELRETIALogger.Level.ERROR, "Internal exception - method NavigatorProt!", e);
       }
 
       return TELRETIALevel.Error;
@@ -216,9 +216,9 @@ namespace TELRETIA.AREXSystem
       }
       catch (Exception e)
       {
-        LocalLog.StartLog("Engine");
+        TELRETIALogger.Set("Engine");
 
-        LocalLog.WriteException(LocalLog.LogType.Log, "Help exception!", e);
+        TELRETIALogger.Log(TELRETIALogger.Level.LOG, "Help exception!", e);
       }
     }
     /// <summary>
@@ -302,9 +302,9 @@ namespace TELRETIA.AREXSystem
       }
       catch (Exception e)
       {
-        LocalLog.StartLog("Engine");
+        TELRETIALogger.Set("Engine");
 
-        LocalLog.WriteException(LocalLog.LogType.Error, "Module information exception!", e);
+        TELRETIALogger.Log(TELRETIALogger.Level.ERROR, "Module information exception!", e);
       }
     }
 

@@ -116,7 +116,7 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
       //Image
       if(FileName != null && FileName != "" &&
          File.Exists(FileName) == true)
-        panelBack.BackgroundImage = Image.FromFile(FileName);
+        panelBack.BackgroundImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(FileName)));
     }
 
     //--------

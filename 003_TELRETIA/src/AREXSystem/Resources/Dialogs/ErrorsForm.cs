@@ -11,6 +11,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 
 using Autodesk.TELRETIA.Common;
+using TELRETIA.Common;
 
 using TELRETIA.AREXSystem.Resources.Strings;
 
@@ -127,7 +128,7 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
       // 
       // ImageList
       // 
-      this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("ImageList.ImageStream")));
+      this.imageList.Images.AddRange(new Image[] { global::TELRETIA.AREXSystem.Properties.Resources.ERR_Info, global::TELRETIA.AREXSystem.Properties.Resources.ERR_Warning, global::TELRETIA.AREXSystem.Properties.Resources.ERR_Error, global::TELRETIA.AREXSystem.Properties.Resources.ERR_Critical });
       this.imageList.TransparentColor = System.Drawing.Color.Transparent;
       this.imageList.Images.SetKeyName(0, "ERR_Info.png");
       this.imageList.Images.SetKeyName(1, "ERR_Warning.png");
@@ -465,12 +466,12 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
           // Exceptions from the selection callback are logged and swallowed so they do not escape
           // the ListView event.
           if(errors != null)
-            errors.doSelect(e.Item.Name, e.Item.Text, e.Item.Tag);
+            errors.CallEvents(e.Item.Name, e.Item.Text, e.Item.Tag);
         }
         catch(Exception LexEx)
         {
-          SystemLog.Trace.SetModule("Engine");
-          SystemLog.Trace.Write(SystemLog.Trace.Level.Error, "Errors - ItemSelectionChanged exception!", LexEx);
+          TELRETIALogger.Set("Engine");
+          TELRETIALogger.Log(TELRETIALogger.Level.ERROR, "Errors - ItemSelectionChanged exception!", LexEx);
         }
       }
     }

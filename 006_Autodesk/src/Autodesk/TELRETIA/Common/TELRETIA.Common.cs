@@ -184,7 +184,15 @@ namespace Autodesk.TELRETIA.Common
         /// High recommendation when it is concerned of combinations of automatical and 
         /// manual settings.
         /// </summary>
-        LevelHi = 300
+        LevelHi = 300,
+        /// <summary>
+        /// The module can be used with a warning.
+        /// </summary>
+        Warning = 400,
+        /// <summary>
+        /// The module cannot be used.
+        /// </summary>
+        Error = 500
     }
 
     /// <summary>

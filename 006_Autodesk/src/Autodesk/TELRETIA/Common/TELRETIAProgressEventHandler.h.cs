@@ -38,6 +38,7 @@ namespace Autodesk.TELRETIA.Common
 	    /// </summary>
 	    void ConnectExternal(ToolStripProgressBar ProgressBar, ToolStripLabel HeaderLabel, ToolStripLabel Label);
 	    
+	    bool Visible { get; set; }
 	    string Header { get; set; }
 	    void Hide();
 	    int Position { get; set; }
