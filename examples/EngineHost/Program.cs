@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Autodesk.TELRETIA.Common;
 using Microsoft.Win32;
@@ -54,12 +56,17 @@ namespace EngineHost
             TELRETIAApplicationContext context = new TELRETIAApplicationContext();
             context.Product.Type = TELRETIAInterfaceType.Robot;
             Console.WriteLine("LoadEngine: " + env.LoadEngine(ref context));
+            if (context.Units != null)
+                ShowUnits(context.Units);
+            if (context.System != null)
+                ShowSystem(context.System);
             Console.WriteLine("LoadSettings: {0} ({1} languages, {2} regionals)", env.LoadSettings(),
                 env.Settings.Languages.Count, env.Settings.Regionals.Count);
             Console.WriteLine("LoadProduct: {0} (data: {1}; object: {2})", env.LoadProduct(ref context),
                 string.Join(", ", context.Product.Data ?? new string[0]), context.Product.Product);
 
             string self = typeof(Program).Assembly.Location;
+            Console.WriteLine("LoadExtension of a missing class (logged as critical): " + TELRETIAApplicationCaller.LoadExtension(self, "EngineHost.MissingExtension"));
             Console.WriteLine("LoadExtension: " + TELRETIAApplicationCaller.LoadExtension(self, "EngineHost.SampleExtension"));
             Console.WriteLine("Modal: {0} ({1})", TELRETIAApplicationCaller.Modal(ref context), context.Result);
             TELRETIACommand command = new TELRETIACommand(TELRETIACommandType.Query, "length");
@@ -73,6 +80,62 @@ namespace EngineHost
             env.StartService();
             env.StopService();
             Console.WriteLine("Service started and stopped");
+        }
+
+        static void ShowUnits(IREXUnits units)
+        {
+            foreach (TELRETIAUnitsSystemType system in new[] { TELRETIAUnitsSystemType.Metric, TELRETIAUnitsSystemType.Imperial })
+            {
+                units.UnitsSystem = system;
+                Console.WriteLine("{0}: 1.6 m = {1} {2} = \"{3}\"; 2.5 m2 = {4} {5}; 10 kN*m = {6} {7} (base {8}); 20 C = {9} {10}; 1 {2} = {11} m",
+                    system, units.Display(1.6, "length"), units.DisplayName("length"), units.FormatDisplayValue("length", 1.6),
+                    units.Display(2.5, "area"), units.DisplayName("area"), units.Display(10, "moment"), units.DisplayName("moment"),
+                    units.BaseName("moment"), units.Display(20, "temperature"), units.DisplayName("temperature"), units.Base(1, "length"));
+            }
+            Console.WriteLine("Revit: 1.6 m = {0} ft", units.Interface(1.6, "length", TELRETIAInterfaceType.Revit));
+        }
+
+        /// <summary>
+        /// The host's user: each dialog the example opens is closed after a moment.
+        /// </summary>
+        static void CloseDialogsSoon()
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 1500 };
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                    form.Close();
+            };
+            timer.Start();
+        }
+
+        static void ShowSystem(IREXSystem system)
+        {
+            CloseDialogsSoon();
+            system.Modules.About("@\tRobot\tRobot Extension\tSample");
+            Console.WriteLine("About box shown; level of \"a\\tb\": " + system.Modules.Level("a\tb"));
+
+            system.Errors.Caption = "Sample check";
+            system.Errors.AddError("e1", "Bar too short", null, TELRETIAErrorLevel.Error);
+            system.Errors.AddError("w1", "Cover below minimum", null, TELRETIAErrorLevel.Warning);
+            system.Errors.AddError("i1", "Check finished", null, TELRETIAErrorLevel.Info);
+            CloseDialogsSoon();
+            system.Errors.Show(true, null);
+            Console.WriteLine("Errors dialog shown with {0} entries", system.Errors.Count);
+
+            IREXProgress progress = system.Tools.Progress;
+            progress.Show(5);
+            for (int i = 1; i <= 5; i++)
+            {
+                progress.Step("Sample", "Step " + i);
+                Thread.Sleep(200);
+            }
+            Console.WriteLine("Progress reached {0} of {1}", progress.Position, progress.Steps);
+            progress.Hide();
+
+            Console.WriteLine("Resources: text \"{0}\", image {1}, icon {2}, engine icon {3}", system.Resources.Text("TELRETIAProgressLoad"),
+                system.Resources.Image("Save").Size, system.Resources.Icon("TELRETIA").Size, system.Resources.EngineIcon().Size);
         }
     }
 

@@ -119,14 +119,17 @@ namespace TELRETIA.Tests
         }
 
         [Fact]
-        public void LoadEngineWithoutItsComponentsFails()
+        public void LoadEngineJoinsPreferencesUnitsSystemAndProduct()
         {
-            TELRETIAContext context = RobotContext();
-            if (!File.Exists(Path.Combine(Sandbox.Engine, "AREXPreferences.dll")))
-            {
-                Assert.False(env.LoadEngine(ref context));
-                Assert.Equal(1, Sandbox.LastEntry("Error load preferences component!").CategoryNumber);
-            }
+            TELRETIAApplicationContext context = new TELRETIAApplicationContext();
+            context.Product.Type = TELRETIAInterfaceType.Robot;
+            context.UnitsSystem = TELRETIAUnitsSystemType.Imperial;
+            Assert.True(env.LoadEngine(ref context));
+            Assert.Same(context.System, context.Preferences.System);
+            Assert.Equal(TELRETIAUnitsSystemType.Imperial, context.Units.UnitsSystem);
+            Assert.Equal(1, context.Language);
+            Assert.Contains("http://localhost/", context.Product.Data);
+            Assert.Equal("en-US", context.System.Context.Control.CultureInfoName);
         }
 
         [Fact]

@@ -1,12 +1,9 @@
 using System;
-using Autodesk.TELRETIA.System.Common;
-using Autodesk.TELRETIA.Math.Common;
+using DataModels;
 using Autodesk.Common.AResourcesControl;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Autodesk.TELRETIA.Preferences.Common;
 using System.Xml.XPath;
-using Autodesk.TELRETIA.UI.Common;
 using System.ComponentModel;
 using System.Security.Principal;
 

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using Autodesk.TELRETIA.Math;
+using Composites;
+using StateSnapshots;
 
 namespace Expressions
 {
@@ -46,11 +49,11 @@ namespace Expressions
 			{
 				if (Left != null)
 				{
-					Left.CollectUnits(ref target.Left);
+					Left.CopyFrom(ref target.Left);
 				}
 				if (Right != null)
 				{
-					Right.CollectUnits(ref target.Right);
+					Right.CopyFrom(ref target.Right);
 				}
 			}
 		}
@@ -61,11 +64,11 @@ namespace Expressions
 			{
 				if (Left != null)
 				{
-					Left.CollectPartsFrom(ref parts);
+					Left.TakeFirst(ref parts);
 				}
 				if (Right != null)
 				{
-					Right.CollectPartsFrom(ref parts);
+					Right.TakeFirst(ref parts);
 				}
 			}
 		}
@@ -85,31 +88,31 @@ namespace Expressions
 			double result = 1.0;
 			// A term contributes its unit factor raised to its power, so a unit with factor 0.3048
 			// and power 2 gives about 0.0929.
-			if (Left.Term != null && Left.Term.Unit != null)
+			if (Left.Secondary != null && Left.Secondary.Target != null)
 			{
-				leftValue = Left.Term.Unit.Factor;
-				if (Left.Term.Power != 1.0)
+				leftValue = Left.Secondary.Target.Value;
+				if (Left.Secondary.Revision != 1.0)
 				{
-					leftValue = System.Math.Pow(leftValue, Left.Term.Power);
+					leftValue = System.Math.Pow(leftValue, Left.Secondary.Revision);
 				}
 			}
-			else if (Left.Expression != null)
+			else if (Left.Primary != null)
 			{
-				leftValue = Left.Expression.Evaluate();
+				leftValue = Left.Primary.Evaluate();
 			}
 			if (Right != null)
 			{
-				if (Right.Term != null && Right.Term.Unit != null)
+				if (Right.Secondary != null && Right.Secondary.Target != null)
 				{
-					rightValue = Right.Term.Unit.Factor;
-					if (Right.Term.Power != 1.0)
+					rightValue = Right.Secondary.Target.Value;
+					if (Right.Secondary.Revision != 1.0)
 					{
-						rightValue = System.Math.Pow(rightValue, Right.Term.Power);
+						rightValue = System.Math.Pow(rightValue, Right.Secondary.Revision);
 					}
 				}
-				else if (Right.Expression != null)
+				else if (Right.Primary != null)
 				{
-					rightValue = Right.Expression.Evaluate();
+					rightValue = Right.Primary.Evaluate();
 				}
 				if (Operator == "/")
 				{
@@ -146,20 +149,20 @@ namespace Expressions
 
 		public double ApplyMultiplier(double value, double power)
 		{
-			if (Left != null && Left.Term != null)
+			if (Left != null && Left.Secondary != null)
 			{
 				// A conversion expression takes precedence over the factor; %x is replaced by the
-				// value written with a '.' decimal separator, so that the calculator's '.' setting
-				// reads it whatever the current culture.
-				if (Left.Term.Unit.ToBaseExpression != null && Left.Term.Unit.ToBaseExpression != "")
+				// value written in plain digits (no exponent) with a '.' decimal separator, so that
+				// the calculator's '.' setting reads it whatever the current culture.
+				if (Left.Secondary.Target.Description != null && Left.Secondary.Target.Description != "")
 				{
-					string text = Left.Term.Unit.ToBaseExpression;
-					string valueText = value.ToString();
-					text = text.Replace("%x", valueText.Replace(NumberFormatting.GetDecimalSeparator(), "."));
+					string text = Left.Secondary.Target.Description;
+					string valueText = value.ToString("0.############################");
+					text = text.Replace("%x", valueText.Replace(TELRETIAConversion.DecimalSeparatorConversion, "."));
 					return Autodesk.TELRETIA.Math.TELRETIACalculator.Calculator.CountExpression(text, ".");
 				}
 				// A left unit with factor 0 leaves the value unchanged.
-				if (Left.Term.Unit.Factor != 0.0)
+				if (Left.Secondary.Target.Value != 0.0)
 				{
 					// The factor comes from the whole expression, right side included, and is
 					// raised to the given power before it multiplies the value.
@@ -171,7 +174,7 @@ namespace Expressions
 					value *= factor;
 				}
 			}
-			else if (Left != null && Left.Expression != null)
+			else if (Left != null && Left.Primary != null)
 			{
 				double factor2 = Evaluate();
 				if (power != 1.0)
@@ -189,16 +192,16 @@ namespace Expressions
 		/// </summary>
 		public double RemoveMultiplier(double value, double power)
 		{
-			if (Left != null && Left.Term != null)
+			if (Left != null && Left.Secondary != null)
 			{
-				if (Left.Term.Unit.FromBaseExpression != null && Left.Term.Unit.FromBaseExpression != "")
+				if (Left.Secondary.Target.Label != null && Left.Secondary.Target.Label != "")
 				{
-					string text = Left.Term.Unit.FromBaseExpression;
-					string valueText = value.ToString();
-					text = text.Replace("%x", valueText.Replace(NumberFormatting.GetDecimalSeparator(), "."));
+					string text = Left.Secondary.Target.Label;
+					string valueText = value.ToString("0.############################");
+					text = text.Replace("%x", valueText.Replace(TELRETIAConversion.DecimalSeparatorConversion, "."));
 					return Autodesk.TELRETIA.Math.TELRETIACalculator.Calculator.CountExpression(text, ".");
 				}
-				if (Left.Term.Unit.Factor != 0.0)
+				if (Left.Secondary.Target.Value != 0.0)
 				{
 					double factor = Evaluate();
 					if (power != 1.0)
@@ -208,7 +211,7 @@ namespace Expressions
 					value /= factor;
 				}
 			}
-			else if (Left != null && Left.Expression != null)
+			else if (Left != null && Left.Primary != null)
 			{
 				double factor2 = Evaluate();
 				if (power != 1.0)
@@ -254,24 +257,24 @@ namespace Expressions
 			// replaces the built label.
 			if (((CustomText == "" || CustomText == null) && !baseName) || baseName)
 			{
-				if (Left.Term != null && Left.Term.Unit != null)
+				if (Left.Secondary != null && Left.Secondary.Target != null)
 				{
 					if (baseName)
 					{
-						text = Left.Term.Unit.BaseUnit.GetSymbol().GetText();
+						text = Left.Secondary.Target.Options.BaseUnit.DecodeNumericEntities();
 					}
 					else
 					{
-						text = Left.Term.Unit.GetSymbol();
+						text = Left.Secondary.Target.DecodeNumericEntities();
 					}
-					if (Left.Term.Power != 1.0)
+					if (Left.Secondary.Revision != 1.0)
 					{
-						text += Left.Term.Power;
+						text += Left.Secondary.Revision;
 					}
 				}
-				else if (Left.Expression != null)
+				else if (Left.Primary != null)
 				{
-					text = (baseName ? Left.Expression.BaseName(1.0) : Left.Expression.FormatValue(1.0));
+					text = (baseName ? Left.Primary.BaseName(1.0) : Left.Primary.FormatValue(1.0));
 				}
 				if (Right != null)
 				{
@@ -279,24 +282,24 @@ namespace Expressions
 					// "m2" reads "(kN*m)/m2".
 					Parenthesize(ref text);
 					text += Operator;
-					if (Right.Term != null && Right.Term.Unit != null)
+					if (Right.Secondary != null && Right.Secondary.Target != null)
 					{
 						if (baseName)
 						{
-							text += Right.Term.Unit.BaseUnit.GetSymbol().GetText();
+							text += Right.Secondary.Target.Options.BaseUnit.DecodeNumericEntities();
 						}
 						else
 						{
-							text += Right.Term.Unit.GetSymbol();
+							text += Right.Secondary.Target.DecodeNumericEntities();
 						}
-						if (Right.Term.Power != 1.0)
+						if (Right.Secondary.Revision != 1.0)
 						{
-							text += Right.Term.Power;
+							text += Right.Secondary.Revision;
 						}
 					}
 					else
 					{
-						string rightText = (baseName ? Right.Expression.BaseName(1.0) : Right.Expression.FormatValue(1.0));
+						string rightText = (baseName ? Right.Primary.BaseName(1.0) : Right.Primary.FormatValue(1.0));
 						Parenthesize(ref rightText);
 						text += rightText;
 					}

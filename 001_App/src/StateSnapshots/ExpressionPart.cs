@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using EntityDecoding;
-using JG4e6XXK22qqrpgZrY;
 
 namespace StateSnapshots
 {

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Autodesk.TELRETIA.Common;
 using Autodesk.TELRETIA.Math;
+using EntityDecoding;
 using Expressions;
+using StateSnapshots;
 
 namespace Units
 {
@@ -45,19 +47,19 @@ namespace Units
 
 		public string FormatScaled(double value, bool forceSymbol, double power)
 		{
-			// Plain imperial and metric values are formatted by Scale with the unit system flag, 0
-			// for imperial and 1 for metric.
-			if (power == 1.0 && DisplayType == TELRETIAUnitsDisplayTypes.Imperial)
+			// Plain feet-inch and inch values (in inches) are formatted by Scale with the format
+			// type, 0 (FEET) for feet and inches and 1 (INCHES) for inches.
+			if (power == 1.0 && DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalFeetInches)
 			{
 				return TELRETIAConversion.Format(value, Scale, 0);
 			}
-			if (power == 1.0 && DisplayType == TELRETIAUnitsDisplayTypes.Metric)
+			if (power == 1.0 && DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalInches)
 			{
 				return TELRETIAConversion.Format(value, Scale, 1);
 			}
 			double scale = Scale;
 			// With a power applied, Tolerance is used as the scale in place of Scale.
-			if (power != 1.0 && (DisplayType == TELRETIAUnitsDisplayTypes.Imperial || DisplayType == TELRETIAUnitsDisplayTypes.Metric))
+			if (power != 1.0 && (DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalFeetInches || DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalInches))
 			{
 				scale = Tolerance;
 			}
@@ -66,10 +68,10 @@ namespace Units
 
 		public override string FormatValue(double power)
 		{
-			// A powered imperial or metric label is always shown with units. The previous
+			// A powered feet-inch or inch label is always shown with units. The previous
 			// ShowUnits value is put back afterwards, so the node's setting is only changed for
 			// this call.
-			if (power != 1.0 && (DisplayType == TELRETIAUnitsDisplayTypes.Imperial || DisplayType == TELRETIAUnitsDisplayTypes.Metric))
+			if (power != 1.0 && (DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalFeetInches || DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalInches))
 			{
 				bool showUnits = base.ShowUnits;
 				base.ShowUnits = true;

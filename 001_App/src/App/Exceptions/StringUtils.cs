@@ -93,76 +93,76 @@ namespace App.Logging
         /// <summary>
         /// The message text and event category both come from the same element.
         /// </summary>
-        private void WriteError(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el)
+        private void WriteError(ErrorCatalog.ErrorMessages.SourceObject el)
         {
-            WriteEntry(LogLevel.Error, TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.YvOH6inh5(el), TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.MuRSbcoXF(el));
+            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(el), ErrorCatalog.ErrorMessages.GetMode(el));
         }
 
-        private void WriteErrorKind(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, EventCategory eventType)
+        private void WriteErrorKind(ErrorCatalog.ErrorMessages.SourceObject el, EventCategory eventType)
         {
-            WriteEntry(LogLevel.Error, TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.YvOH6inh5(el), eventType);
+            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(el), eventType);
         }
 
-        private void WriteErrorText(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, string message)
+        private void WriteErrorText(ErrorCatalog.ErrorMessages.SourceObject el, string message)
         {
-            WriteEntry(LogLevel.Error, TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.YvOH6inh5(el) + " : " + message, TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.MuRSbcoXF(el));
+            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(el) + " : " + message, ErrorCatalog.ErrorMessages.GetMode(el));
         }
 
         /// <summary>
         /// Only the message is written here, unlike WriteErrorText, which puts the element text in
         /// front.
         /// </summary>
-        private void WriteErrorTextKind(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, string message, EventCategory eventType)
+        private void WriteErrorTextKind(ErrorCatalog.ErrorMessages.SourceObject el, string message, EventCategory eventType)
         {
             WriteEntry(LogLevel.Error, message, eventType);
         }
 
-        public static void LogError(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el)
+        public static void LogError(ErrorCatalog.ErrorMessages.SourceObject el)
         {
             GetInstance().WriteError(el);
         }
 
-        public static void LogErrorKind(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, EventCategory eventType)
+        public static void LogErrorKind(ErrorCatalog.ErrorMessages.SourceObject el, EventCategory eventType)
         {
             GetInstance().WriteErrorKind(el, eventType);
         }
 
-        public static void LogErrorException(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, System.Exception message)
+        public static void LogErrorException(ErrorCatalog.ErrorMessages.SourceObject el, System.Exception message)
         {
             GetInstance().WriteErrorText(el, FormatException(message));
         }
 
-        public static void LogErrorExceptionKind(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, System.Exception message, EventCategory eventType)
+        public static void LogErrorExceptionKind(ErrorCatalog.ErrorMessages.SourceObject el, System.Exception message, EventCategory eventType)
         {
             GetInstance().WriteErrorTextKind(el, FormatException(message), eventType);
         }
 
-        public static void LogErrorText(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, string message)
+        public static void LogErrorText(ErrorCatalog.ErrorMessages.SourceObject el, string message)
         {
             GetInstance().WriteErrorText(el, message);
         }
 
-        public static void LogErrorTextKind(TTGKmfJG5WIg6bw4ft.BsglNjqAJHFxVNswjE.SourceObject el, string message, EventCategory eventType)
+        public static void LogErrorTextKind(ErrorCatalog.ErrorMessages.SourceObject el, string message, EventCategory eventType)
         {
             GetInstance().WriteErrorTextKind(el, message, eventType);
         }
 
-        private void WriteWarning(jaT4EM6ouFqQOFTc3C.AM8Q19FiicwYEeC2BL.ElementObject el)
+        private void WriteWarning(ErrorCatalog2.ErrorMessages.ElementObject el)
         {
-            WriteEntry(LogLevel.Warning, jaT4EM6ouFqQOFTc3C.AM8Q19FiicwYEeC2BL.YvOH6inh5(el), EventCategory.Normal);
+            WriteEntry(LogLevel.Warning, ErrorCatalog2.ErrorMessages.GetMessage(el), EventCategory.Normal);
         }
 
-        private void WriteWarningText(jaT4EM6ouFqQOFTc3C.AM8Q19FiicwYEeC2BL.ElementObject el, string message)
+        private void WriteWarningText(ErrorCatalog2.ErrorMessages.ElementObject el, string message)
         {
-            WriteEntry(LogLevel.Warning, jaT4EM6ouFqQOFTc3C.AM8Q19FiicwYEeC2BL.YvOH6inh5(el) + " : " + message, EventCategory.Normal);
+            WriteEntry(LogLevel.Warning, ErrorCatalog2.ErrorMessages.GetMessage(el) + " : " + message, EventCategory.Normal);
         }
 
-        public static void LogWarning(jaT4EM6ouFqQOFTc3C.AM8Q19FiicwYEeC2BL.ElementObject el)
+        public static void LogWarning(ErrorCatalog2.ErrorMessages.ElementObject el)
         {
             GetInstance().WriteWarning(el);
         }
 
-        public static void LogWarningText(jaT4EM6ouFqQOFTc3C.AM8Q19FiicwYEeC2BL.ElementObject el, string message)
+        public static void LogWarningText(ErrorCatalog2.ErrorMessages.ElementObject el, string message)
         {
             GetInstance().WriteWarningText(el, message);
         }

@@ -5,7 +5,7 @@ namespace App.Model
 {
     internal class ModelRecord
     {
-        public qjWntBVLHDQmhZOTd0.ModuleInfo Module;
+        public TextModels.ModuleInfo Module;
         public string Title;
         public int Index;
         public int Order;
