@@ -59,6 +59,8 @@ namespace TELRETIA.Tests
         [Fact]
         public void MissingInterfaceSetIsLoggedAndLeavesValues()
         {
+            if (System.Diagnostics.EventLog.Exists("Autodesk TELRETIA"))
+                System.Diagnostics.EventLog.Delete("Autodesk TELRETIA");
             Assert.Equal(5, units.Interface(5, "length", TELRETIAInterfaceType.Robot));
             Assert.NotNull(Sandbox.LastEntry("Error loading interface units! TELRETIAUnitEngine.GetEngine : Robot / length"));
             Assert.False(units.SetCategories("Robot"));

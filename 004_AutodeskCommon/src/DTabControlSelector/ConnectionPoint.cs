@@ -54,9 +54,8 @@ namespace Autodesk.Common.DTabControlSelector
       /// <param name="pIID">Interface ID</param>
       public void GetConnectionInterface(out Guid pIID)
       {
-          // Reports the GUID of IConnectionPoint, not of the callback interface that
-          // FindConnectionPoint matches on.
-          pIID = typeof(IConnectionPoint).GUID;
+          // The GUID of the callback interface, which FindConnectionPoint matches on.
+          pIID = typeof(ITabControlSelectorCallbacks).GUID;
       }
 
       /// <summary>It returns the parent connection object that contains this connection point.

@@ -360,7 +360,7 @@ namespace App.Logging
         {
             try
             {
-                System.Diagnostics.EventLog aLog = new System.Diagnostics.EventLog();
+                System.Diagnostics.EventLog aLog = new System.Diagnostics.EventLog(Logger.ProductName);
 
                 // create source if not exist
                 if (!System.Diagnostics.EventLog.Exists(Logger.ProductName) &&
@@ -371,9 +371,9 @@ namespace App.Logging
                                                                          Logger.ProductName);
                     System.Diagnostics.EventLog.CreateEventSource(escd);
 
-                    // aLog has no Log set at this point, so the overflow policy call may fail and
-                    // land in the catch.
-                    aLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1);
+                    // Mono's event log keeps no overflow policy and refuses to set one.
+                    try { aLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1); }
+                    catch (System.NotSupportedException) { }
                 }
 
                 // Entries are always written under the fixed source "AREX", not under sourceName.

@@ -117,7 +117,7 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 			// 
 			// imageList1
 			// 
-			this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+			this.imageList1.Images.AddRange(new System.Drawing.Image[] { (System.Drawing.Image)resources.GetObject("DEF_CIRC"), (System.Drawing.Image)resources.GetObject("circle") });
 			this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
 			this.imageList1.Images.SetKeyName(0, "DEF_CIRC.ICO");
 			this.imageList1.Images.SetKeyName(1, "circle.ico");
@@ -867,9 +867,12 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 
 				try
 				{
-					// The callback decides whether the pointer is over the master dialog. An
-					// access violation raised from it counts as not over the dialog.
-					pointOverDlg = callbacks.IsPointOverDialog(Cursor.Position.X, 
+					// The callback decides whether the pointer is over the master dialog. The host's
+					// sink is the connection point's when it connected through Advise, as in
+					// listBox1_SelectedIndexChanged. An access violation raised from it counts as
+					// not over the dialog.
+					ITabControlSelectorCallbacks sink = (GetConnectionPoint() != null && GetConnectionPoint().Callbacks != null) ? GetConnectionPoint().Callbacks : callbacks;
+					pointOverDlg = sink.IsPointOverDialog(Cursor.Position.X, 
                                                               Cursor.Position.Y);
 				}
 				catch (AccessViolationException) { }
@@ -902,7 +905,16 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
             // The window under the cursor may be a child control. The loop walks up the parent
             // chain until it finds this form's handle or runs out of parents.
             Point p = Cursor.Position;
-            IntPtr ControlAtThisMouse = WindowFromPoint(p.X, Cursor.Position.Y);
+            IntPtr ControlAtThisMouse;
+            try
+            {
+                ControlAtThisMouse = WindowFromPoint(p.X, Cursor.Position.Y);
+            }
+            catch (TypeLoadException)
+            {
+                // No user32 (Mono): the pointer is tested against the selector's own bounds.
+                return DesktopBounds.Contains(p);
+            }
 
 			for (IntPtr hwnd = ControlAtThisMouse;
 				(hwnd != IntPtr.Zero);
