@@ -206,7 +206,7 @@ namespace TELRETIA.Tests
         [Fact]
         public void AssembliesResolveFromTheEngineFolders()
         {
-            Directory.CreateDirectory(Path.Combine(Path.Combine(Sandbox.Engine, "Modules 2009"), "Shared"));
+            Directory.CreateDirectory(Path.Combine(Path.Combine(Sandbox.Engine, "Modules"), "Shared"));
             string assemblies = Directory.CreateDirectory(Path.Combine(Sandbox.Engine, "Assemblies")).FullName;
             Assembly library = typeof(Autodesk.TELRETIA.Math.TELRETIAConversion).Assembly;
             File.Copy(library.Location, Path.Combine(assemblies, Path.GetFileName(library.Location)), true);

@@ -143,8 +143,9 @@ namespace Autodesk.TELRETIA.Common
             {
                 try
                 {
+                    // Reading Counter calls the server, so this waits until it answers.
                     TELRETIARemotingServer RemotingServer = GetRemotingServer();
-                    if (RemotingServer != null)
+                    if (RemotingServer != null && RemotingServer.Counter >= 0)
                         WaitOn = true;
                 }
                 catch { }
