@@ -486,7 +486,7 @@ namespace Autodesk.TELRETIA.ProjectWizard
               }
               if(item.Type == ProjectToolboxItemType.Html)
               {
-                tab.ToolBoxItems.Add(item.Name, item.Assembly, vsToolBoxItemFormat.vsToolBoxItemFormatHtml);
+                tab.ToolBoxItems.Add(item.Name, item.Assembly, vsToolBoxItemFormat.vsToolBoxItemFormatHTML);
               }
 
             }
