@@ -1,0 +1,6 @@
+namespace $safeprojectname$
+{
+    public class RevitCommand
+    {
+    }
+}
