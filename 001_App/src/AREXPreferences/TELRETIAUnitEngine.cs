@@ -372,40 +372,36 @@ namespace TELRETIA.AREXPreferences
       return Expression != null ? Expression.DisplayType : TELRETIAUnitsDisplayTypes.Decimal;
     }
 
-    public bool SetPrecision(string CategoryName, double Precision)
+    /// <summary>
+    /// Changes the category's expression in the current unit system; false for an unknown category.
+    /// </summary>
+    private bool SetDisplay(string CategoryName, Action<UnitExpression> Change)
     {
       UnitExpression Expression = GetDisplay(CategoryName);
       if (Expression == null)
         return false;
-      Expression.Scale = Precision;
+      Change(Expression);
       return true;
+    }
+
+    public bool SetPrecision(string CategoryName, double Precision)
+    {
+      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.Scale = Precision; });
     }
 
     public bool SetExponential(string CategoryName, bool Exponential)
     {
-      UnitExpression Expression = GetDisplay(CategoryName);
-      if (Expression == null)
-        return false;
-      Expression.ShowSymbol = Exponential;
-      return true;
+      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.ShowSymbol = Exponential; });
     }
 
     public bool SetDisplayName(string CategoryName, string Definition)
     {
-      UnitExpression Expression = GetDisplay(CategoryName);
-      if (Expression == null)
-        return false;
-      Expression.CustomText = Definition;
-      return true;
+      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.CustomText = Definition; });
     }
 
     public bool SetDisplayType(string CategoryName, TELRETIAUnitsDisplayTypes DisplayType)
     {
-      UnitExpression Expression = GetDisplay(CategoryName);
-      if (Expression == null)
-        return false;
-      Expression.DisplayType = DisplayType;
-      return true;
+      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.DisplayType = DisplayType; });
     }
 
     public bool SetCategories(string PathXML, string InterfaceName)

@@ -294,18 +294,7 @@ namespace TELRETIA.Common
                             OutPath = System.IO.Path.Combine(OutPath, GetResourcesName());
                         }
                     }
-                    if (Path == RegPathType.Configuration)
-                    {
-                        object valueRaw = MainKey.GetValue(ContextName);
-                        if (valueRaw != null)
-                        {
-                            OutPath = (string)valueRaw;
-                            if (ContextName != "Engine" && DedicatedPath != null && DedicatedPath != "")
-                                OutPath = CombineVersionName(OutPath, DedicatedPath);
-                            OutPath = System.IO.Path.Combine(OutPath, "Configuration");
-                        }
-                    }
-                    if (Path == RegPathType.Help || Path == RegPathType.Graphics)
+                    if (Path == RegPathType.Configuration || Path == RegPathType.Help || Path == RegPathType.Graphics)
                     {
                         object valueRaw = MainKey.GetValue(ContextName);
                         if (valueRaw != null)
@@ -345,12 +334,10 @@ namespace TELRETIA.Common
                         return UserOutPath;
                     }
                 }
-                if (Path == RegPathType.Configuration)
-                    OutPath = System.IO.Path.Combine(OutPath, "Configuration");
+                if (Path == RegPathType.Configuration || Path == RegPathType.Help || Path == RegPathType.Graphics)
+                    OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
                 if (Path == RegPathType.Resources)
                     OutPath = System.IO.Path.Combine(OutPath, GetResourcesName());
-                if (Path == RegPathType.Help || Path == RegPathType.Graphics)
-                    OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
             }
 
             return OutPath;
@@ -425,12 +412,10 @@ namespace TELRETIA.Common
                         if (OutPath != "")
                         {
                             OutPath = System.IO.Path.Combine(OutPath, ModuleName) + "\\";
-                            if (Path == RegPathType.Configuration)
-                                OutPath = System.IO.Path.Combine(OutPath, "Configuration");
+                            if (Path == RegPathType.Configuration || Path == RegPathType.Help || Path == RegPathType.Graphics)
+                                OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
                             if (Path == RegPathType.Resources)
                                 OutPath = System.IO.Path.Combine(OutPath, GetResourcesName());
-                            if (Path == RegPathType.Help || Path == RegPathType.Graphics)
-                                OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
                         }
                         if (System.IO.Directory.Exists(OutPath))
                         {
