@@ -45,6 +45,7 @@ namespace EngineHost
             WriteInstallKeys(AppDomain.CurrentDomain.BaseDirectory);
             // The engine's dedicated version name: product and module folders carry it ("Robot 2009").
             TELRETIAEnvironment env = new TELRETIAEnvironment("2009");
+            env.StartService();
             Console.WriteLine("Engine version: {0} ({1})", env.GetEngineVersion(), env.GetVersionName());
             Console.WriteLine("Language: {0} / {1}", env.GetLanguage(), env.GetCultureInfo());
             Console.WriteLine("Engine folder: " + env.GetPath(TELRETIAEnvironment.PathType.Engine));
@@ -58,6 +59,8 @@ namespace EngineHost
             Console.WriteLine("LoadEngine: " + env.LoadEngine(ref context));
             if (context.Units != null)
                 ShowUnits(context.Units);
+            string self = typeof(Program).Assembly.Location;
+            Console.WriteLine("LoadExtension of a missing class (logged as critical): " + TELRETIAApplicationCaller.LoadExtension(self, "EngineHost.MissingExtension"));
             if (context.System != null)
                 ShowSystem(context.System);
             Console.WriteLine("LoadSettings: {0} ({1} languages, {2} regionals)", env.LoadSettings(),
@@ -65,8 +68,6 @@ namespace EngineHost
             Console.WriteLine("LoadProduct: {0} (data: {1}; object: {2})", env.LoadProduct(ref context),
                 string.Join(", ", context.Product.Data ?? new string[0]), context.Product.Product);
 
-            string self = typeof(Program).Assembly.Location;
-            Console.WriteLine("LoadExtension of a missing class (logged as critical): " + TELRETIAApplicationCaller.LoadExtension(self, "EngineHost.MissingExtension"));
             Console.WriteLine("LoadExtension: " + TELRETIAApplicationCaller.LoadExtension(self, "EngineHost.SampleExtension"));
             Console.WriteLine("Modal: {0} ({1})", TELRETIAApplicationCaller.Modal(ref context), context.Result);
             TELRETIACommand command = new TELRETIACommand(TELRETIACommandType.Query, "length");
@@ -77,7 +78,6 @@ namespace EngineHost
             Console.WriteLine("Remoting object: " + remoting.GetObject("Project"));
             TELRETIARemoting.DisConnectClient();
 
-            env.StartService();
             env.StopService();
             Console.WriteLine("Service started and stopped");
         }

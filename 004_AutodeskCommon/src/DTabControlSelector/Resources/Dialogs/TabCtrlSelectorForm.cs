@@ -432,7 +432,7 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
             }
             else
             {
-				    g.FillRectangle(new SolidBrush(e.BackColor), itemRect);
+				    g.FillRectangle(new SolidBrush((e.State & DrawItemState.Selected) != 0 ? SystemColors.Highlight : e.BackColor), itemRect);
             }
 
 				StringFormat sf = new StringFormat();
