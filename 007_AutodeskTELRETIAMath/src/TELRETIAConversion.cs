@@ -280,8 +280,9 @@ namespace Autodesk.TELRETIA.Math
                         strData = "{0:0}";
                         // Whole precisions round to a multiple of the integer part of Precision:
                         // 1234 with Precision 10 gives 1230. Math.Round sends halves to even, so
-                        // 1225 gives 1220.
-                        data = string.Format(strData, (long)System.Math.Round(Value / (int)Precision, 0) * (int)Precision);
+                        // 1225 gives 1220. Precision 0 rounds to whole numbers.
+                        var multiple = System.Math.Max((int)Precision, 1);
+                        data = string.Format(strData, (long)System.Math.Round(Value / multiple, 0) * multiple);
                     }
                 }
 

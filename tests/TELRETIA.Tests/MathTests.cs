@@ -39,6 +39,7 @@ namespace TELRETIA.Tests
             Assert.Equal(-6, Calculator.CountExpression("2*(-3)", "."));
             Assert.Equal(1, Calculator.CountExpression("(3-2)", "."));
             Assert.Equal(2.5, Calculator.CountExpression("(7-2)/2", "."));
+            Assert.Equal(-5, Calculator.CountExpression("2 * -3+1", "."));
         }
 
         [Fact]
@@ -63,6 +64,7 @@ namespace TELRETIA.Tests
             Assert.Equal("1234.57", TELRETIAConversion.Format(1234.567, 0.01, TELRETIAFormat.DECIMAL));
             Assert.Equal("1234.57", TELRETIAConversion.Format(1234.567, 0.25, TELRETIAFormat.DECIMAL));
             Assert.Equal("1230", TELRETIAConversion.Format(1234, 10, TELRETIAFormat.DECIMAL));
+            Assert.Equal("1235", TELRETIAConversion.Format(1234.567, 0, TELRETIAFormat.DECIMAL));
             Assert.Equal("1.23e+003", TELRETIAConversion.Format(1234.567, 0.01, true));
         }
 
@@ -72,6 +74,7 @@ namespace TELRETIA.Tests
             Assert.Equal("5' - 3 5/16\"", TELRETIAConversion.Format(63.3, 1.0 / 192, TELRETIAFormat.FEET));
             Assert.Equal("-5' - 3\"", TELRETIAConversion.Format(-63, 1.0 / 192, TELRETIAFormat.FEET));
             Assert.Equal("6 5/16\"", TELRETIAConversion.Format(6.3, 1.0 / 192, TELRETIAFormat.INCHES));
+            Assert.Equal(6.3125, new Inches().Round(6.3, 1.0 / 192));
         }
 
         [Fact]
@@ -82,6 +85,8 @@ namespace TELRETIA.Tests
             Assert.Equal(60, TELRETIAConversion.ToDouble("5", TELRETIAFormat.FEET));
             Assert.Equal(63, TELRETIAConversion.ToDouble("5 3", TELRETIAFormat.FEET));
             Assert.Equal(18, TELRETIAConversion.ToDouble("=1' 6\"", TELRETIAFormat.FEET));
+            Assert.Equal(18, TELRETIAConversion.ToDouble("=1'6\"", TELRETIAFormat.FEET));
+            Assert.Equal(18, TELRETIAConversion.ToDouble("=1'6\"", TELRETIAFormat.INCHES));
             Assert.Equal(7, TELRETIAConversion.ToDouble("7", TELRETIAFormat.INCHES));
             Assert.Equal(-63.25, TELRETIAConversion.ToDouble("-5' 3 1/4\"", TELRETIAFormat.INCHES));
             Assert.Throws<MathUnitException>(() => TELRETIAConversion.ToDouble("5 3", TELRETIAFormat.INCHES));

@@ -129,6 +129,12 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
                             opstack.Add(current);
                             break;
                         }
+                        else if (current == '-' && "+-*/".IndexOf(previous) >= 0)
+                        {
+                            // A minus right after another operator is unary: "2*-3".
+                            opstack.Add('#');
+                            break;
+                        }
                         else if (current == '-' && (char) opstack[opstack.Count - 1] == '(')
                         {
                             // Binary only when the minus does not follow "(" itself: "(3-2)".
@@ -198,7 +204,8 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
                         opstack.RemoveAt(opstack.Count - 1);
                         break;
                 }
-                previous = current;
+                if (current != ' ')
+                    previous = current;
             }
             if (tempstr.Length > 0)
                 output.Add(tempstr);

@@ -77,7 +77,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             Design.Numer = System.Math.Abs(radicalCompute - Design.Inches*Design.Denom);
             Design.Inches = Design.Inches % 12;
 
-            return val;
+            return System.Math.Round(val/feetOrInches)*feetOrInches;
         }
 
        /// <summary>
@@ -93,7 +93,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
         public override double ToDouble(string str)
         {
             // Evaluate a desgin/linear equation
-            if (str[0].Equals('='))
+            if (str.StartsWith("="))
             {
                 // Foot marks are dropped and inch marks divide by 12, so this evaluates in feet.
                 // The result is multiplied by 12 so this branch also returns inches: "=1' 6\""
@@ -212,14 +212,14 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             
             // Two bare numbers are read as feet then inches: "5 3" becomes "5' 3\"" and gives 63.
             // Only the first two space-separated pieces are used.
-            var telretiaInterpretMultipleNumbersSeparatedAsAdding = new Regex(@"^-?(\d+\s+\d+)*$");
+            var telretiaInterpretMultipleNumbersSeparatedAsAdding = new Regex(@"^-?(\d+\s+\d+)+$");
             
             if (telretiaInterpretMultipleNumbersSeparatedAsAdding.IsMatch(str))
             {
                 var feetData = new ArrayList();
                 telretiaInterpretMultipleNumbersSeparatedAsAdding.Match(str);
 
-                var feetDataSet = str.Split(' ');
+                var feetDataSet = str.Split((char[]) null, StringSplitOptions.RemoveEmptyEntries);
 
                 foreach (var data in feetDataSet)
                 {

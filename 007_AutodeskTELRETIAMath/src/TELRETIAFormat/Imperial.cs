@@ -80,11 +80,11 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
         /// </returns>
         public static string BuildString(string infix)
         {
-            // Splits on single spaces and drops the empty pieces, so a run of spaces counts as one
-            // gap. Input that is empty or all spaces leaves nothing to join, and the
+            // Splits on whitespace and drops the empty pieces, so a run of spaces or a tab counts
+            // as one gap. Input that is empty or all spaces leaves nothing to join, and the
             // first-character check further down then throws.
             var str = infix;
-            var equationElements = str.Split(' ');
+            var equationElements = str.Split();
             var feetAndInchesDataSet = new ArrayList();
 
             foreach (var elem in equationElements)
@@ -153,7 +153,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             infix = infix.Trim();
             // Example: "12' 6\"" becomes "12 6/12", and BuildString makes it "12+6/12", which is
             // 12.5 feet.
-            infix = infix.Replace("'", "");
+            infix = infix.Replace("'", " ");
             infix = infix.Replace("\"", "/12");
 
             return BuildString(infix);
@@ -178,7 +178,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             // Example: "12' 6 1/2\"" becomes "12*12 6 1/2", and BuildString makes it
             // "12*12+6+1/2", which is 150.5 inches. A leading "=" stays in the string, because the
             // calculator skips characters it has no case for.
-            infix = infix.Replace("'", "*12");
+            infix = infix.Replace("'", "*12 ");
             infix = infix.Replace("\"", "");
 
             return BuildString(infix);
@@ -197,11 +197,11 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
         public override double ToDouble(string str)
         {
             // Evaluate a desgin/linear equation
-            if (str[0] == '=')
+            if (str.StartsWith("="))
             {
                 // Text starting with "=" is evaluated as an expression with foot marks turned into
-                // "*12", so the result is in inches. An empty string throws
-                // IndexOutOfRangeException on the first-character check.
+                // "*12", so the result is in inches. An empty string matches no pattern below and
+                // throws MathUnitException.
                 string equation = GetStringInInches(str);
                 return Calculator.CountExpression(equation, ".");
             }

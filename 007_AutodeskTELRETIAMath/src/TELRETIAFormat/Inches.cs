@@ -69,7 +69,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             Design.Inches = (long)System.Math.Floor(lVal/Design.Denom);
             Design.Numer = lVal - (Design.Inches*Design.Denom);
 
-            return val;
+            return System.Math.Round(val/incAndRemainder)*incAndRemainder;
         }
 
         /// <summary>
