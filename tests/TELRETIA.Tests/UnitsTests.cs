@@ -75,6 +75,11 @@ namespace TELRETIA.Tests
             Assert.Equal("kN*m", units.DisplayName("moment"));
             Assert.Equal("(kN*m)2", units.BaseName("moment", 2));
             Assert.Equal("°C", units.DisplayName("temperature"));
+            string angle = Path.Combine(Sandbox.Root, "angle-units.xml");
+            File.WriteAllText(angle, "<units><unitgroups><unitgroup name=\"angle\"><unit name=\"deg\" display=\"&amp;#176;\" coefficient=\"1\" /></unitgroup></unitgroups>"
+                + "<categories><category name=\"angle\"><definition system=\"metric\"><unit group=\"angle\" unit=\"deg\" /></definition></category></categories></units>");
+            Assert.True(units.SetCategories(angle, "Revit"));
+            Assert.Equal("°", units.DisplayName("angle"));
             units.UnitsSystem = TELRETIAUnitsSystemType.Imperial;
             Assert.Equal("kip*ft", units.DisplayName("moment"));
             Assert.Equal("ft2", units.DisplayName("area"));

@@ -30,8 +30,7 @@ namespace Units
 			target.Scale = Scale;
 			target.ShowSymbol = ShowSymbol;
 			target.DisplayType = DisplayType;
-			// The copy always gets a tolerance of 0.001 rather than the source's tolerance.
-			target.Tolerance = 0.001;
+			target.Tolerance = Tolerance;
 		}
 
 		public void CollectUnitsTo(ref UnitExpression target)

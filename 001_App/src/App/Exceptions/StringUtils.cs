@@ -186,13 +186,14 @@ namespace App.Logging
         }
 
         /// <summary>
-        /// Off and Fatal have no tag, so a file write at either level throws KeyNotFoundException.
-        /// WriteEntry catches it and writes an event log error instead.
+        /// Off has no tag, so a file write at that level throws KeyNotFoundException. WriteEntry
+        /// catches it and writes an event log error instead.
         /// </summary>
         public void InitializeDefaults()
         {
             this.SetMinimumLevel(LogLevel.Error);
             this.levelTags = new System.Collections.Generic.Dictionary<LogLevel, string>();
+            this.levelTags[LogLevel.Fatal] = "[F]";
             this.levelTags[LogLevel.Debug] = "[D]";
             this.levelTags[LogLevel.Notice] = "[L]";
             this.levelTags[LogLevel.Info] = "[N]";
@@ -360,51 +361,52 @@ namespace App.Logging
         {
             try
             {
-                System.Diagnostics.EventLog aLog = new System.Diagnostics.EventLog(Logger.ProductName);
-
-                // create source if not exist
-                if (!System.Diagnostics.EventLog.Exists(Logger.ProductName) &&
-                    !System.Diagnostics.EventLog.Exists(sourceName))
+                using (System.Diagnostics.EventLog aLog = new System.Diagnostics.EventLog(Logger.ProductName))
                 {
-                    System.Diagnostics.EventSourceCreationData escd
-                        = new System.Diagnostics.EventSourceCreationData(sourceName,
-                                                                         Logger.ProductName);
-                    System.Diagnostics.EventLog.CreateEventSource(escd);
+                    // create source if not exist
+                    if (!System.Diagnostics.EventLog.Exists(Logger.ProductName) &&
+                        !System.Diagnostics.EventLog.Exists(sourceName))
+                    {
+                        System.Diagnostics.EventSourceCreationData escd
+                            = new System.Diagnostics.EventSourceCreationData(sourceName,
+                                                                             Logger.ProductName);
+                        System.Diagnostics.EventLog.CreateEventSource(escd);
 
-                    // Mono's event log keeps no overflow policy and refuses to set one.
-                    try { aLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1); }
-                    catch (System.NotSupportedException) { }
+                        // Mono's event log keeps no overflow policy and refuses to set one.
+                        try { aLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1); }
+                        catch (System.NotSupportedException) { }
+                    }
+
+                    // Entries are always written under the fixed source "AREX", not under sourceName.
+                    // sourceName only appears as a prefix inside the message text.
+                    aLog.Source = Logger.EventSourceName;
+                    aLog.Log = Logger.ProductName;
+
+                    System.Diagnostics.EventLogEntryType elet = System.Diagnostics.EventLogEntryType.Information;
+                    EventCategory elt = eventType;
+                    switch (logType)
+                    {
+                        case LogLevel.Warning:
+                            elet = System.Diagnostics.EventLogEntryType.Warning;
+                            break;
+                        default:
+                            elet = System.Diagnostics.EventLogEntryType.Information;
+                            break;
+                        case LogLevel.Error:
+                            elet = System.Diagnostics.EventLogEntryType.Error;
+                            break;
+                        // Fatal is the only level that forces the Critical category, whatever
+                        // eventType was passed.
+                        case LogLevel.Fatal:
+                            elet = System.Diagnostics.EventLogEntryType.Error;
+                            elt = EventCategory.Critical;
+                            break;
+                    }
+                    // The category is passed as the short value of EventCategory: 0 for Normal, 1 for
+                    // Critical.
+                    aLog.WriteEntry(sourceName + " - " + logMessage, elet, 0, (short)elt);
+                    return true;
                 }
-
-                // Entries are always written under the fixed source "AREX", not under sourceName.
-                // sourceName only appears as a prefix inside the message text.
-                aLog.Source = Logger.EventSourceName;
-                aLog.Log = Logger.ProductName;
-
-                System.Diagnostics.EventLogEntryType elet = System.Diagnostics.EventLogEntryType.Information;
-                EventCategory elt = eventType;
-                switch (logType)
-                {
-                    case LogLevel.Warning:
-                        elet = System.Diagnostics.EventLogEntryType.Warning;
-                        break;
-                    default:
-                        elet = System.Diagnostics.EventLogEntryType.Information;
-                        break;
-                    case LogLevel.Error:
-                        elet = System.Diagnostics.EventLogEntryType.Error;
-                        break;
-                    // Fatal is the only level that forces the Critical category, whatever
-                    // eventType was passed.
-                    case LogLevel.Fatal:
-                        elet = System.Diagnostics.EventLogEntryType.Error;
-                        elt = EventCategory.Critical;
-                        break;
-                }
-                // The category is passed as the short value of EventCategory: 0 for Normal, 1 for
-                // Critical.
-                aLog.WriteEntry(sourceName + " - " + logMessage, elet, 0, (short)elt);
-                return true;
             }
             catch
             {
@@ -423,8 +425,8 @@ namespace App.Logging
         }
 
         /// <summary>
-        /// Logged at the current minimum level, so it always passes the file filter. At Off or
-        /// Fatal, though, the missing tag causes the fallback event log error.
+        /// Logged at the current minimum level, so it always passes the file filter. At Off,
+        /// though, the missing tag causes the fallback event log error.
         /// </summary>
         private void WriteMessage( string message)
         {
