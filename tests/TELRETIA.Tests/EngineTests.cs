@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Diagnostics;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Autodesk.TELRETIA.Common;
 using Microsoft.Win32;
@@ -61,6 +63,27 @@ namespace TELRETIA.Tests
         }
 
         [Fact]
+        public void LatestVersionKeyServesWhenNoVersionIsSet()
+        {
+            using (RegistryKey main = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Autodesk\TELRETIA", true))
+            {
+                main.DeleteValue("Version");
+                main.CreateSubKey("1.2").Close();
+                main.CreateSubKey("1.10").Close();
+            }
+            try
+            {
+                Assert.Equal("1.10", new TELRETIAEnvironment().GetEngineVersion());
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\Autodesk\TELRETIA\1.2");
+                Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\Autodesk\TELRETIA\1.10");
+                EngineHost.Program.WriteInstallKeys(Sandbox.Engine);
+            }
+        }
+
+        [Fact]
         public void MissingEngineKeyGivesNoPathsAndFailsTheLoad()
         {
             Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Autodesk\TELRETIA");
@@ -68,6 +91,7 @@ namespace TELRETIA.Tests
             {
                 TELRETIAEnvironment bare = new TELRETIAEnvironment();
                 Assert.Equal("", bare.GetPath(TELRETIAEnvironment.PathType.Engine));
+                Assert.Equal("", bare.GetVersionName());
                 TELRETIAContext context = RobotContext();
                 Assert.False(bare.LoadEngine(ref context));
                 Assert.NotNull(Sandbox.LastEntry("No engine registry key!"));
@@ -104,6 +128,11 @@ namespace TELRETIA.Tests
             Assert.Equal(TELRETIAProductObjectType.Assembly, data.Object.Type);
             Assert.Equal("About.bmp", data.About);
             Assert.Equal("Robot", data.Data["TELRETIA_URLDescription"]);
+
+            TELRETIAContext named = new TELRETIAContext();
+            named.Product.Type = TELRETIAInterfaceType.Common;
+            named.Product.Data.Add("TELRETIA_ProductName", "Robot");
+            Assert.True(env.LoadProduct(ref named));
         }
 
         [Fact]
@@ -166,6 +195,8 @@ namespace TELRETIA.Tests
             Directory.CreateDirectory(module);
             File.Copy(typeof(EngineTests).Assembly.Location, Path.Combine(module, "Tests.dll"), true);
 
+            Assert.True(TELRETIAApplicationCaller.LoadExtension(Path.Combine(module, "Tests.dll")));
+            Assert.True(new TELRETIAApplicationInstance().LoadExtension(Path.Combine(module, "Tests.dll")));
             TELRETIAApplicationInstance instance = env.LoadStandardExtension("Tests");
             TELRETIAContext context = new TELRETIAContext();
             Assert.True(instance.Extension.Modal(ref context));
@@ -215,6 +246,7 @@ namespace TELRETIA.Tests
             Assert.Equal("Autodesk.TELRETIA.Math", math.GetName().Name);
             Assert.Same(tests, TELRETIAAssemblies.Resolve(null, new ResolveEventArgs(tests.FullName), "", tests));
             Assert.Null(TELRETIAAssemblies.Resolve(null, new ResolveEventArgs("Unknown, Version=1.0.0.0"), "", tests));
+            Assert.Same(math, TELRETIAAssemblies.Resolve(null, new ResolveEventArgs("Autodesk.TELRETIA.Math"), "", tests));
         }
 
         [Fact]
@@ -234,6 +266,37 @@ namespace TELRETIA.Tests
         }
 
         [Fact]
+        public void RemotingWaitsEndWhenNothingAnswers()
+        {
+            // A process that runs as AREXNet.exe but never answers: bash waiting on its input.
+            using (Process silent = Process.Start(new ProcessStartInfo("bash", "-c read AREXNet.exe") { UseShellExecute = false, RedirectStandardInput = true }))
+            {
+                Task<bool> exists = Task.Run(() => TELRETIARemoting.ServerExists());
+                try
+                {
+                    Assert.True(exists.Wait(30000));
+                    Assert.False(exists.Result);
+                }
+                finally
+                {
+                    silent.Kill();
+                }
+            }
+
+            TELRETIARemoting remoting = TELRETIARemoting.ConnectClient();
+            try
+            {
+                Task<object> wait = Task.Run(() => remoting.WaitForObject("Missing", 200));
+                Assert.True(wait.Wait(30000));
+                Assert.Null(wait.Result);
+            }
+            finally
+            {
+                TELRETIARemoting.DisConnectClient();
+            }
+        }
+
+        [Fact]
         public void LoggerFiltersByLevelAndMarksCriticalEntries()
         {
             Type logger = typeof(TELRETIAEnvironment).Assembly.GetType("TELRETIA.Common.TELRETIALogger");
@@ -248,7 +311,7 @@ namespace TELRETIA.Tests
             log.Invoke(null, new object[] { Enum.Parse(level, "WARNING"), "shown" });
             log.Invoke(null, new object[] { Enum.Parse(level, "CRITICAL"), "critical" });
 
-            Assert.Equal(new[] { "[W] shown" }, File.ReadAllLines(file));
+            Assert.Equal(new[] { "[W] shown", "[C] critical" }, File.ReadAllLines(file));
             Assert.Equal(0, Sandbox.LastEntry("AREX.Test - shown").CategoryNumber);
             Assert.Equal(1, Sandbox.LastEntry("AREX.Test - critical").CategoryNumber);
             Assert.Null(Sandbox.LastEntry("hidden"));

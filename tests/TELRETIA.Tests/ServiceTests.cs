@@ -103,6 +103,18 @@ namespace TELRETIA.Tests
         }
 
         [Fact]
+        public void SerializationHandsTheReaderBack()
+        {
+            string[] text = null;
+            BinaryWriter writer = TELRETIA.Common.TELRETIASerialization.CreateBinaryWriter();
+            writer.Write(42);
+            Assert.True(TELRETIA.Common.TELRETIASerialization.SaveToString(ref text, writer));
+            BinaryReader reader = null;
+            Assert.True(TELRETIA.Common.TELRETIASerialization.LoadFromString(ref text, ref reader));
+            Assert.Equal(42, reader.ReadInt32());
+        }
+
+        [Fact]
         public void EngineStartsAndStopsTheService()
         {
             TELRETIAEnvironment env = new TELRETIAEnvironment();

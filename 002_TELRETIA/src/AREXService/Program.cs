@@ -48,8 +48,12 @@ namespace TELRETIA.AREXService
                 if (processRunning==null || (processRunning!=null && processRunning.Length <= 1))
                     Application.Run();
             }
-            catch
-            {}
+            catch (Exception ex)
+            {
+                // A failed startup, such as a failed security change, is reported with exit code 1.
+                Console.Error.WriteLine(ex.Message);
+                Environment.ExitCode = 1;
+            }
         }
     }
 }

@@ -53,8 +53,9 @@ namespace TELRETIA.AREXService
             // Get a DirectorySecurity object that represents the current security settings.
             System.Security.AccessControl.DirectorySecurity dSecurity = dInfo.GetAccessControl();
 
-            // Remove the FileSystemAccessRule from the security settings.
-            dSecurity.RemoveAccessRule(new System.Security.AccessControl.FileSystemAccessRule(Account, Rights, ControlType));
+            // Remove every FileSystemAccessRule of the account and control type, whatever its
+            // rights and inheritance flags.
+            dSecurity.RemoveAccessRuleAll(new System.Security.AccessControl.FileSystemAccessRule(Account, Rights, ControlType));
 
             // Set the new access settings.
             dInfo.SetAccessControl(dSecurity);

@@ -43,11 +43,10 @@ namespace TELRETIA.Common
         //Release
         public void Release()
         {
-            // The reference is not set to null after release, so a later call on this wrapper uses
-            // a released object.
             if (ObjectRef != null)
             {
                 Marshal.ReleaseComObject(ObjectRef);
+                ObjectRef = null;
             }
         }
 

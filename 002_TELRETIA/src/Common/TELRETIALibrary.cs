@@ -42,12 +42,10 @@ namespace TELRETIA.Common
         public static void RedrawMainWindow()
         {
             IntPtr Handle;
-            Win32.User32.RECT NullRect;
             Handle = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
-            NullRect = new Win32.User32.RECT();
-            // Invalidates and repaints the window and all its child windows at once; the RECT is
-            // passed by reference and left all-zero.
-            Win32.User32.RedrawWindow(Handle, ref NullRect, IntPtr.Zero, Win32.User32.RDW_INVALIDATE | Win32.User32.RDW_UPDATENOW | Win32.User32.RDW_ALLCHILDREN);
+            // Invalidates and repaints the window and all its child windows at once; a null update
+            // rectangle stands for the whole window.
+            Win32.User32.RedrawWindow(Handle, IntPtr.Zero, IntPtr.Zero, Win32.User32.RDW_INVALIDATE | Win32.User32.RDW_UPDATENOW | Win32.User32.RDW_ALLCHILDREN);
         }
     }
 }

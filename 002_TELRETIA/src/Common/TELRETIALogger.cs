@@ -71,8 +71,7 @@ namespace TELRETIA.Common
 
 		void LogTo(TELRETIAErrors.ErrorCode eCode, string msg, LogCategory cat)
 		{
-			// Only msg is logged here; the text for eCode is not added.
-			LogTo(Level.ERROR, msg, cat);
+			LogTo(Level.ERROR, TELRETIAErrors.GetMessage(eCode) + " : " + msg, cat);
 		}
 
 		// Static logging
@@ -159,7 +158,7 @@ namespace TELRETIA.Common
 		{
 			LogLevel = Level.ERROR;
 			levMap = new Dictionary<Level, string>();
-			// CRITICAL has no entry, so it writes to the file through levMap fails and is caught.
+			levMap[Level.CRITICAL] = "[C]";
 			levMap[Level.DEBUG] = "[D]";
 			levMap[Level.LOG] = "[L]";
 			levMap[Level.NOTICE] = "[N]";
@@ -293,8 +292,8 @@ namespace TELRETIA.Common
 					else
 						sw = File.AppendText(fileRef);
 
-					sw.WriteLine(logLine);
-					sw.Close();
+					try { sw.WriteLine(logLine); }
+					finally { sw.Close(); }
 				}
 			}
 			catch (Exception)
@@ -307,49 +306,50 @@ namespace TELRETIA.Common
         {
             try
             {
-                System.Diagnostics.EventLog EvLog = new System.Diagnostics.EventLog();
-
-                // srcName is only the prefix in each message; entries are always written under
-                // source LOG_TELRETIA.
-                if (!System.Diagnostics.EventLog.Exists(LOG_NAME) && !System.Diagnostics.EventLog.Exists(srcName))
+                using (System.Diagnostics.EventLog EvLog = new System.Diagnostics.EventLog(LOG_NAME))
                 {
-                    System.Diagnostics.EventSourceCreationData evsrc = new System.Diagnostics.EventSourceCreationData(srcName, LOG_NAME);
-                    System.Diagnostics.EventLog.CreateEventSource(evsrc);
-                    // This instance has no Log set yet, so this call throws and the catch returns
-                    // false.
-                    EvLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1);
+                    // srcName is only the prefix in each message; entries are always written under
+                    // source LOG_TELRETIA, the source registered here.
+                    if (!System.Diagnostics.EventLog.Exists(LOG_NAME) && !System.Diagnostics.EventLog.Exists(srcName))
+                    {
+                        System.Diagnostics.EventSourceCreationData evsrc = new System.Diagnostics.EventSourceCreationData(LOG_TELRETIA, LOG_NAME);
+                        System.Diagnostics.EventLog.CreateEventSource(evsrc);
+                        // Mono's event log keeps no overflow policy and refuses to set one.
+                        try { EvLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1); }
+                        catch (NotSupportedException) { }
+                    }
+
+                    // Create an EventLog instance and assign its source.
+                    EvLog.Source = LOG_TELRETIA;
+                    EvLog.Log = LOG_NAME;
+
+                    EventLogEntryType type = EventLogEntryType.Information;
+                    LogCategory catTmp = cat;
+
+                    switch (l)
+                    {
+                        case Level.WARNING:
+                            type = EventLogEntryType.Warning;
+                            break;
+                        case Level.NOTICE:
+                            type = EventLogEntryType.Information;
+                            break;
+
+                        case Level.ERROR:
+                            type = EventLogEntryType.Error;
+                            break;
+
+                        case Level.CRITICAL:
+                            type = EventLogEntryType.Error;
+                            catTmp = LogCategory.CRITICAL;
+                            break;
+                    }
+
+                    // Category goes in as the short value of LogCategory, so critical entries carry
+                    // category 1.
+                    EvLog.WriteEntry(srcName + " - " + message, type, 0, (short)catTmp);
+                    return true;
                 }
-
-                // Create an EventLog instance and assign its source.
-                EvLog.Source = LOG_TELRETIA;
-                EvLog.Log = LOG_NAME;
-
-                EventLogEntryType type = EventLogEntryType.Information;
-                LogCategory catTmp = cat;
-
-                switch (l)
-                {
-                    case Level.WARNING:
-                        type = EventLogEntryType.Warning;
-                        break;
-                    case Level.NOTICE:
-                        type = EventLogEntryType.Information;
-                        break;
-
-                    case Level.ERROR:
-                        type = EventLogEntryType.Error;
-                        break;
-
-                    case Level.CRITICAL:
-                        type = EventLogEntryType.Error;
-                        catTmp = LogCategory.CRITICAL;
-                        break;
-                }
-
-                // Category goes in as the short value of LogCategory, so critical entries carry
-                // category 1.
-                EvLog.WriteEntry(srcName + " - " + message, type, 0, (short)catTmp);
-                return true;
 
             }
             catch

@@ -145,9 +145,11 @@ namespace TELRETIA.Common
             if (RegKey != null)
             {
                 RegistryKey RegKey2 = RegKey.OpenSubKey("Directories");
+                RegKey.Close();
                 if (RegKey2 != null)
                 {
                     object val = RegKey2.GetValue("Documents");
+                    RegKey2.Close();
                     if (val != null)
                     {
                         DocumentsPathVal = (string)val;
@@ -177,10 +179,12 @@ namespace TELRETIA.Common
             if (RegKey != null)
             {
                 RegistryKey RegKey2 = RegKey.CreateSubKey("Directories");
+                RegKey.Close();
                 if (RegKey2 != null)
                 {
                     DocumentsPathVal = DocPath;
                     RegKey2.SetValue("Documents", (object)DocumentsPathVal);
+                    RegKey2.Close();
                 }
             }
         }
@@ -207,8 +211,6 @@ namespace TELRETIA.Common
                         TELRETIALogger.Log(TELRETIAErrors.ErrorCode.eENGINE_REG, "GetEngineVersion");
                         return "";
                     }
-                    System.Globalization.NumberFormatInfo numFormat = new System.Globalization.CultureInfo("en-US", false).NumberFormat;
-
                     if (DedicatedVersionNameVal != "")
                     {
                         // The flag is set before searching, so a name that matches no key is not
@@ -261,26 +263,28 @@ namespace TELRETIA.Common
                     }
 
                     // Find the latest version of TELRETIA
-                    double MaxVersion = 0;
-                    double KeyVersion = 0;
+                    Version MaxVersion = null;
+                    Version KeyVersion;
                     string[] SubKeyNames = RegKey.GetSubKeyNames();
                     foreach (string MainKey in SubKeyNames)
                     {
-                        // Subkey names are read as en-US decimals, and names that do not parse are
-                        // skipped. As decimals, "8.2" ranks above "8.13".
-                        if (double.TryParse(MainKey, System.Globalization.NumberStyles.Float, numFormat, out KeyVersion))
+                        // Subkey names are read as versions, and names that do not parse are
+                        // skipped. The comparison goes component by component, so "8.13" beats
+                        // "8.2".
+                        if (Version.TryParse(MainKey, out KeyVersion))
                         {
-                            if (KeyVersion > MaxVersion)
+                            if (MaxVersion == null || KeyVersion > MaxVersion)
                             {
                                 MaxVersion = KeyVersion;
                             }
                         }
                     }
 
-                    // A MaxVersion of 0 means no subkey name parsed to a positive number.
-                    if (MaxVersion != 0)
+                    // A null MaxVersion means no subkey name parsed as a version. The version
+                    // prints as the key is named, so "8.10" stays "8.10".
+                    if (MaxVersion != null)
                     {
-                        EngineVersionVal = MaxVersion.ToString(numFormat);
+                        EngineVersionVal = MaxVersion.ToString();
                         RegKey.Close();
                         return EngineVersionVal;
                     }
@@ -347,7 +351,11 @@ namespace TELRETIA.Common
                 // The versioned subkey is named by GetEngineVersion. It is null when no key of
                 // that name exists.
                 if (Version)
-                    return RegKey.OpenSubKey(GetEngineVersion());
+                {
+                    RegistryKey VersionKey = RegKey.OpenSubKey(GetEngineVersion());
+                    RegKey.Close();
+                    return VersionKey;
+                }
                 else
                     return RegKey;
             }
@@ -380,19 +388,22 @@ namespace TELRETIA.Common
                 RegistryKey RegKey = Create ? CurrentUser.CreateSubKey("SOFTWARE\\Autodesk") : CurrentUser.OpenSubKey("SOFTWARE\\Autodesk");
                 if (RegKey != null)
                 {
-                    if (Version)
+                    using (RegKey)
                     {
-                        if (!Create)
-                            return RegKey.OpenSubKey("TELRETIA\\" + GetEngineVersion());
+                        if (Version)
+                        {
+                            if (!Create)
+                                return RegKey.OpenSubKey("TELRETIA\\" + GetEngineVersion());
+                            else
+                                return RegKey.CreateSubKey("TELRETIA\\" + GetEngineVersion());
+                        }
                         else
-                            return RegKey.CreateSubKey("TELRETIA\\" + GetEngineVersion());
-                    }
-                    else
-                    {
-                        if (!Create)
-                            return RegKey.OpenSubKey("TELRETIA");
-                        else
-                            return RegKey.CreateSubKey("TELRETIA");
+                        {
+                            if (!Create)
+                                return RegKey.OpenSubKey("TELRETIA");
+                            else
+                                return RegKey.CreateSubKey("TELRETIA");
+                        }
                     }
                 }
             }
@@ -481,7 +492,8 @@ namespace TELRETIA.Common
                 // becomes "C:\R\Modules K\".
                 string VersionName = DedicatedVersionName;
 
-                RegKey = RegKey.OpenSubKey("Directories");
+                using (RegistryKey EngineKey = RegKey)
+                    RegKey = EngineKey.OpenSubKey("Directories");
 
                 if (RegKey != null)
                 {
@@ -533,6 +545,7 @@ namespace TELRETIA.Common
                             PathString = System.IO.Path.Combine(PathString, "Configuration");
                         }
                     }
+                    RegKey.Close();
                 }
             }
             return PathString;

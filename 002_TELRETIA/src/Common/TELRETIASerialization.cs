@@ -68,8 +68,8 @@ namespace TELRETIA.Common
         {
             if (ListData == null) { ListData = new Dictionary<int, string>(); }
             BinaryReader Data = CreateBinaryReader(ref FromString);
-            // Undecodable text still reports success and leaves the map as it is.
-            if (Data == null) { return true; }
+            // Undecodable text reports failure and leaves the map as it is.
+            if (Data == null) { return false; }
             int Count = Data.ReadInt32();
             for (int idx = 0; idx < Count; idx++)
             {
@@ -105,7 +105,7 @@ namespace TELRETIA.Common
             // Values are appended to the existing list instead of replacing it.
             if (ListData == null) { ListData = new List<int>(); }
             BinaryReader Data = CreateBinaryReader(ref FromString);
-            if (Data == null) { return true; }
+            if (Data == null) { return false; }
             // Truncated data throws EndOfStreamException here.
             int Count = Data.ReadInt32();
             for (int idx = 0; idx < Count; idx++)
@@ -166,7 +166,7 @@ namespace TELRETIA.Common
             return Result;
         }
 
-        public static bool LoadFromString(ref string[] FromString, BinaryReader Data)
+        public static bool LoadFromString(ref string[] FromString, ref BinaryReader Data)
         {
             bool Result = true;
             int idx = 0;
@@ -180,7 +180,6 @@ namespace TELRETIA.Common
             try { lData = new MemoryStream(Convert.FromBase64CharArray(lBytes.ToArray(), 0, lBytes.Count)); }
             catch { return false; }
             if (lData == null) { return false; }
-            // The reader is assigned to a by-value parameter, so the caller never receives it.
             Data = new BinaryReader(lData);
             return Result;
         }

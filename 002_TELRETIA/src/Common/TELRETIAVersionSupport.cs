@@ -41,7 +41,8 @@ namespace TELRETIA.Common
         {
             string VersionString;
             VersionString = Ver.Major.ToString() + "." + Ver.Minor.ToString();
-            if (Ver.Build != 0)
+            // A revision to add keeps the build in its place, even when the build is 0.
+            if (Ver.Build != 0 || (Build && Ver.Revision != 0))
             {
                 VersionString = VersionString + "." + Ver.Build;
             }

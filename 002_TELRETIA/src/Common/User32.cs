@@ -8,15 +8,6 @@ namespace TELRETIA.Common.Win32
     /// </summary>
     internal static class User32
     {
-        [StructLayout(LayoutKind.Sequential)]
-        public struct RECT
-        {
-            public int Left;
-            public int Top;
-            public int Right;
-            public int Bottom;
-        }
-
         [Flags]
         public enum REDRAW_TYPE : uint
         {
@@ -36,6 +27,6 @@ namespace TELRETIA.Common.Win32
         public static extern bool IsWindow(IntPtr hWnd);
 
         [DllImport("user32.dll")]
-        public static extern bool RedrawWindow(IntPtr hWnd, ref RECT lprcUpdate, IntPtr hrgnUpdate, uint flags);
+        public static extern bool RedrawWindow(IntPtr hWnd, IntPtr lprcUpdate, IntPtr hrgnUpdate, uint flags);
     }
 }

@@ -341,10 +341,8 @@ namespace App.Logging
                         sw = System.IO.File.AppendText(this.logFilePath);
                     }
 
-                    sw.WriteLine(line);
-                    // The writer is not closed if WriteLine throws, so the file handle stays open
-                    // until collected.
-                    sw.Close();
+                    try { sw.WriteLine(line); }
+                    finally { sw.Close(); }
                 }
             }
             catch
@@ -368,7 +366,7 @@ namespace App.Logging
                         !System.Diagnostics.EventLog.Exists(sourceName))
                     {
                         System.Diagnostics.EventSourceCreationData escd
-                            = new System.Diagnostics.EventSourceCreationData(sourceName,
+                            = new System.Diagnostics.EventSourceCreationData(Logger.EventSourceName,
                                                                              Logger.ProductName);
                         System.Diagnostics.EventLog.CreateEventSource(escd);
 
@@ -377,8 +375,8 @@ namespace App.Logging
                         catch (System.NotSupportedException) { }
                     }
 
-                    // Entries are always written under the fixed source "AREX", not under sourceName.
-                    // sourceName only appears as a prefix inside the message text.
+                    // Entries are always written under the fixed source "AREX", the one registered
+                    // above; sourceName only appears as a prefix inside the message text.
                     aLog.Source = Logger.EventSourceName;
                     aLog.Log = Logger.ProductName;
 

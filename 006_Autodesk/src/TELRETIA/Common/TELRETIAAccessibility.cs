@@ -107,8 +107,7 @@ namespace TELRETIA.Common
 
             if (File.Exists(FileName))
             {
-                Bitmap bmp = new Bitmap(FileName);
-
+                using (Bitmap bmp = new Bitmap(FileName))
                 if(bmp != null)
                 {
                     for (int h = 0; h < bmp.Size.Height; h++)

@@ -91,12 +91,9 @@ namespace TELRETIA.Common
 			LogTo(Level.ERROR, TELRETIAErrors.GetMessage(eCode) + " : " + msg, TELRETIAErrors.GetCategory(eCode));
 		}
 
-        /// <summary>
-        /// The error code is not used here; only msg reaches the log, with no code text.
-        /// </summary>
         private void LogTo(TELRETIAErrors.ErrorCode eCode, string msg, LogCategory cat)
         {
-            LogTo(Level.ERROR, msg, cat);
+            LogTo(Level.ERROR, TELRETIAErrors.GetMessage(eCode) + " : " + msg, cat);
         }
 
 		/// <summary>
@@ -210,9 +207,8 @@ namespace TELRETIA.Common
             // srcName.
             LogLevel = Level.ERROR;
 
-            // CRITICAL has no tag, so writing a CRITICAL message to the file throws
-            // KeyNotFoundException, caught as a log file write error.
             levMap = new Dictionary<Level, string>();
+            levMap[Level.CRITICAL] = "[C]";
             levMap[Level.DEBUG] = "[D]";
             levMap[Level.LOG] = "[L]";
             levMap[Level.NOTICE] = "[N]";
@@ -403,8 +399,8 @@ namespace TELRETIA.Common
                         wfd = System.IO.File.AppendText(fileRef);
                     }
 
-                    wfd.WriteLine(fmtMsg);
-                    wfd.Close();
+                    try { wfd.WriteLine(fmtMsg); }
+                    finally { wfd.Close(); }
                }
 			} catch (System.Exception)
 			{
@@ -424,48 +420,48 @@ namespace TELRETIA.Common
         {
             try
             {
-
-                System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog(TELRETIALogger.LOG_NAME);
-
-                /* We want to test if either AREX or any of the versions of Revit Extensions has been registered */
-                if (!System.Diagnostics.EventLog.Exists(TELRETIALogger.LOG_NAME) && !System.Diagnostics.EventLog.Exists(this.srcName))
+                using (System.Diagnostics.EventLog eventLog = new System.Diagnostics.EventLog(TELRETIALogger.LOG_NAME))
                 {
-                    // register
-                    System.Diagnostics.EventSourceCreationData eventSrc = new System.Diagnostics.EventSourceCreationData(srcName, TELRETIALogger.LOG_NAME);
-                    // Creating an event source needs administrator rights; failure is caught and
-                    // returns false, which sends the message to the file.
-                    System.Diagnostics.EventLog.CreateEventSource(eventSrc);
-                    // Mono's event log keeps no overflow policy and refuses to set one.
-                    try { eventLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1); }
-                    catch (System.NotSupportedException) { }
-                }
+                    /* We want to test if either AREX or any of the versions of Revit Extensions has been registered */
+                    if (!System.Diagnostics.EventLog.Exists(TELRETIALogger.LOG_NAME) && !System.Diagnostics.EventLog.Exists(this.srcName))
+                    {
+                        // register
+                        System.Diagnostics.EventSourceCreationData eventSrc = new System.Diagnostics.EventSourceCreationData(LOG_TELRETIA, TELRETIALogger.LOG_NAME);
+                        // Creating an event source needs administrator rights; failure is caught and
+                        // returns false, which sends the message to the file.
+                        System.Diagnostics.EventLog.CreateEventSource(eventSrc);
+                        // Mono's event log keeps no overflow policy and refuses to set one.
+                        try { eventLog.ModifyOverflowPolicy(System.Diagnostics.OverflowAction.OverwriteOlder, 1); }
+                        catch (System.NotSupportedException) { }
+                    }
 
-                eventLog.Source = LOG_TELRETIA;
-                eventLog.Log = LOG_NAME;
-                System.Diagnostics.EventLogEntryType evtType = System.Diagnostics.EventLogEntryType.Information;
-                LogCategory telretiaCat = cat;
+                    eventLog.Source = LOG_TELRETIA;
+                    eventLog.Log = LOG_NAME;
+                    System.Diagnostics.EventLogEntryType evtType = System.Diagnostics.EventLogEntryType.Information;
+                    LogCategory telretiaCat = cat;
 
-                switch (l)
-                {
-                    case Level.WARNING: 
-                        evtType = System.Diagnostics.EventLogEntryType.Warning; 
-                        break;
-                    case Level.NOTICE: 
-                        evtType = System.Diagnostics.EventLogEntryType.Information; 
-                        break;
-                    case Level.ERROR: 
-                        evtType = System.Diagnostics.EventLogEntryType.Error;
-                        break;
-					case Level.CRITICAL: 
-                        evtType = System.Diagnostics.EventLogEntryType.Error;
-                        telretiaCat = LogCategory.CRITICAL;
-                        break;
-                }
+                    switch (l)
+                    {
+                        case Level.WARNING: 
+                            evtType = System.Diagnostics.EventLogEntryType.Warning; 
+                            break;
+                        case Level.NOTICE: 
+                            evtType = System.Diagnostics.EventLogEntryType.Information; 
+                            break;
+                        case Level.ERROR: 
+                            evtType = System.Diagnostics.EventLogEntryType.Error;
+                            break;
+                        case Level.CRITICAL: 
+                            evtType = System.Diagnostics.EventLogEntryType.Error;
+                            telretiaCat = LogCategory.CRITICAL;
+                            break;
+                    }
 
-                // The category is passed as the event category number: 0 normal, 1 critical.
-                eventLog.WriteEntry(srcName + " - " + message, evtType, 0, (short)telretiaCat);
+                    // The category is passed as the event category number: 0 normal, 1 critical.
+                    eventLog.WriteEntry(srcName + " - " + message, evtType, 0, (short)telretiaCat);
                 
-                return true;
+                    return true;
+                }
             }
             catch {}
             return false;

@@ -12,10 +12,12 @@ namespace TELRETIA.Common
         string EngineVersionVal;
         string DedicatedVersionNameVal;
         bool DedicatedVersionNameValSet;
-        static int LanguageVal;
+        // Shared by every instance and set once here, so a new instance keeps the language,
+        // culture and documents path that an earlier one found or was given.
+        static int LanguageVal = -1;
 
-        static string DocumentsPathVal;
-        static string CultureInfoVal;
+        static string DocumentsPathVal = "";
+        static string CultureInfoVal = "";
         static string OldCultureInfoVal;
         static int OldLanguageVal;
 
@@ -24,9 +26,6 @@ namespace TELRETIA.Common
             EngineVersionVal = "";
             DedicatedVersionNameVal = "";
             DedicatedVersionNameValSet = false;
-            LanguageVal = -1;
-            CultureInfoVal = "";
-            DocumentsPathVal = ""; 
         }
 
         public string GetEngineVersion()
@@ -46,7 +45,6 @@ namespace TELRETIA.Common
                         return "";
                     }
 
-                    System.Globalization.NumberFormatInfo Nfi = new System.Globalization.CultureInfo("en-US", false).NumberFormat;
                     if (DedicatedVersionNameVal != "")
                     {
                         DedicatedVersionNameValSet = true;
@@ -88,22 +86,24 @@ namespace TELRETIA.Common
                         return EngineVersionVal;
                     }
 
-                    double Version2 = 0.0;
-                    double Value2 = 0.0;
+                    // The latest version key, compared as versions ("8.13" beats "8.2") and kept as
+                    // named ("8.10" stays "8.10").
+                    System.Version Version2 = null;
+                    System.Version Value2;
                     string[] SubKeys2 = Key.GetSubKeyNames();
 
                     foreach (string SubKey in SubKeys2)
                     {
-                        if (Double.TryParse(SubKey, System.Globalization.NumberStyles.Float, Nfi, out Value2))
+                        if (System.Version.TryParse(SubKey, out Value2))
                         {
-                            if (Value2 > Version2)
+                            if (Version2 == null || Value2 > Version2)
                                 Version2 = Value2;
                         }
                     }
 
-                    if (Version2 != 0.0)
+                    if (Version2 != null)
                     {
-                        EngineVersionVal = Version2.ToString(Nfi);
+                        EngineVersionVal = Version2.ToString();
                         Key.Close();
                         return EngineVersionVal;
                     }
@@ -153,7 +153,11 @@ namespace TELRETIA.Common
             if (Key != null)
             {
                 if (Version)
-                    return Key.OpenSubKey(EngineVersion);
+                {
+                    RegistryKey VersionKey = Key.OpenSubKey(EngineVersion);
+                    Key.Close();
+                    return VersionKey;
+                }
                 else
                     return Key;
             }
@@ -177,10 +181,13 @@ namespace TELRETIA.Common
                 RegistryKey Key = Create ? User.CreateSubKey("SOFTWARE\\Autodesk") : User.OpenSubKey("SOFTWARE\\Autodesk");
                 if (Key != null)
                 {
-                    if(Version)
-                        return Create ? Key.CreateSubKey("TELRETIA\\" + GetEngineVersion()) : Key.OpenSubKey("TELRETIA\\" + GetEngineVersion());
-                    else
-                        return Create ? Key.CreateSubKey("TELRETIA") : Key.OpenSubKey("TELRETIA");
+                    using (Key)
+                    {
+                        if(Version)
+                            return Create ? Key.CreateSubKey("TELRETIA\\" + GetEngineVersion()) : Key.OpenSubKey("TELRETIA\\" + GetEngineVersion());
+                        else
+                            return Create ? Key.CreateSubKey("TELRETIA") : Key.OpenSubKey("TELRETIA");
+                    }
                 }
             }
             return null;
@@ -209,7 +216,10 @@ namespace TELRETIA.Common
         {
             string VersionName = "";
             RegistryKey MainKey = GetEngineKey();
+            if (MainKey == null)
+                return VersionName;
             object valueRaw = MainKey.GetValue("VersionName");
+            MainKey.Close();
             if (valueRaw != null)
                 VersionName = (string)valueRaw;
             return VersionName;
@@ -254,7 +264,8 @@ namespace TELRETIA.Common
             if (MainKey != null)
             {
                 string DedicatedPath = DedicatedVersionName;
-                MainKey = MainKey.OpenSubKey("Directories");
+                using (RegistryKey EngineKey = MainKey)
+                    MainKey = EngineKey.OpenSubKey("Directories");
                 if (MainKey != null)
                 {
                     if (Path == RegPathType.Engine || Path == RegPathType.eProduct || Path == RegPathType.Bin)
@@ -305,6 +316,7 @@ namespace TELRETIA.Common
                             OutPath = System.IO.Path.Combine(OutPath, Path.ToString());
                         }
                     }
+                    MainKey.Close();
                 }
             }
             return OutPath;
@@ -445,6 +457,7 @@ namespace TELRETIA.Common
             if (MainKey != null)
             {
                 object valueRaw = MainKey.GetValue("Language");
+                MainKey.Close();
                 if (valueRaw != null)
                 {
                     LanguageVal = (int)valueRaw;
@@ -471,7 +484,10 @@ namespace TELRETIA.Common
 
             RegistryKey MainKey = GetEngineUserKey(true, true);
             if (MainKey != null)
+            {
                 MainKey.SetValue("Language", Lang);
+                MainKey.Close();
+            }
         }
 
         #endregion
@@ -492,10 +508,12 @@ namespace TELRETIA.Common
 
             if (MainKey != null)
             {
-                MainKey = MainKey.OpenSubKey("Directories");
+                using (RegistryKey EngineKey = MainKey)
+                    MainKey = EngineKey.OpenSubKey("Directories");
                 if (MainKey != null)
                 {
                     object valueRaw = MainKey.GetValue("Documents");
+                    MainKey.Close();
                     if (valueRaw != null)
                     {
                         DocumentsPathVal = (string)valueRaw;
@@ -516,10 +534,12 @@ namespace TELRETIA.Common
             if (MainKey != null)
             {
                 RegistryKey Key = MainKey.CreateSubKey("Directories");
+                MainKey.Close();
                 if (Key != null)
                 {
                     DocumentsPathVal = DocPath;
                     Key.SetValue("Documents", DocumentsPathVal);
+                    Key.Close();
                 }
             }
         }
@@ -547,6 +567,7 @@ namespace TELRETIA.Common
             if (MainKey != null)
             {
                 object valueRaw = MainKey.GetValue("CultureInfo");
+                MainKey.Close();
                 if (valueRaw != null)
                 {
                     CultureInfoVal = (string)valueRaw;
@@ -577,7 +598,10 @@ namespace TELRETIA.Common
 
             RegistryKey MainKey = GetEngineUserKey(true, true);
             if (MainKey != null)
+            {
                 MainKey.SetValue("CultureInfo", CultureInfo);
+                MainKey.Close();
+            }
         }
 
         public string GetResourcesName()

@@ -59,11 +59,10 @@ namespace TELRETIA.Common
                 foreach (AssemblyName asmName in referencedAssemblies)
                 {
                     // if the assembly name exists
-                    if (asmName.FullName.Substring(0, asmName.FullName.IndexOf(",")) ==
-                        args.Name.Substring(0, args.Name.IndexOf(",")))
+                    if (asmName.Name == new AssemblyName(args.Name).Name)
                     {
                         // assembly name reference
-                        string assemblyName = args.Name.Substring(0, args.Name.IndexOf(",")) + ".dll";
+                        string assemblyName = asmName.Name + ".dll";
 
                         // list of default directories which contains native assemblies
                         List<string> nativeDirectories = new List<string>();

@@ -56,13 +56,13 @@ namespace TELRETIA.Common
         #region Methods
 
         /// <summary>
-        /// ObjectRef is not cleared, so Object stays non-null afterwards. Each call decrements the
-        /// runtime callable wrapper's count again.
+        /// Releases the object and clears ObjectRef, so Object is null afterwards.
         /// </summary>
         public void Release()
         {
             if (ObjectRef != null)
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(ObjectRef);
+            ObjectRef = null;
         }
 
         /// <summary>

@@ -53,10 +53,9 @@ namespace TELRETIA.Common
         {
             IntPtr hWindow = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
 
-            Win32.User32.RECT rect = new Win32.User32.RECT();
-
+            // A null update rectangle stands for the whole window.
             Win32.User32.RedrawWindow(hWindow,
-                                      ref rect,
+                                      IntPtr.Zero,
                                       IntPtr.Zero,
                                       (uint)(Win32.User32.REDRAW_TYPE.INVALIDATE | 
                                       Win32.User32.REDRAW_TYPE.UPDATENOW | 

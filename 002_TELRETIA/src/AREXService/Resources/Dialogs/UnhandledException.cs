@@ -40,6 +40,7 @@ namespace TELRETIA.AREXService.Resources.Dialogs
             okButton.SetBounds(473, 364, 75, 24);
             AcceptButton = okButton;
             Controls.AddRange(new Control[] { logoBox, messageLabel, detailBox, okButton });
+            Shown += delegate { ForceForward(); };
         }
 
         /// <summary>

@@ -418,10 +418,14 @@ namespace Autodesk.TELRETIA.Common
 				PD.Object.Class = "";
 				PD.Object.Library = "";
 				
-				// Cleared first because the Add calls below throw on keys left by an earlier load.
+				// Cleared first because the Add calls below throw on keys left by an earlier load;
+				// a product name that the caller gave is kept.
+				string CallerName = TELRETIAContext.GetObject(@"TELRETIA_ProductName", ref Context.Product.Data);
 				Context.Product.References.Clear();
 				Context.Product.Resources.Clear();
 				Context.Product.Data.Clear();
+				if (CallerName != "")
+					Context.Product.Data.Add(@"TELRETIA_ProductName", CallerName);
 					
 				if (!LoadProductData(ref Context, ref PD))
 					return false;

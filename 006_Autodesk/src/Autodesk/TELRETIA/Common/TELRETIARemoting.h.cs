@@ -40,37 +40,51 @@ namespace Autodesk.TELRETIA.Common
  	        return ItemRef;
         }
 
+        // Remoting clients call these on their own threads, so the objects are locked.
         public bool RegisterObject(string Name, object Object)
         {
-            if (ObjectsRef.ContainsKey(Name))
-                ObjectsRef[Name] = Object;
-            else
-                ObjectsRef.Add(Name, Object);
+            lock (ObjectsRef)
+            {
+                if (ObjectsRef.ContainsKey(Name))
+                    ObjectsRef[Name] = Object;
+                else
+                    ObjectsRef.Add(Name, Object);
+            }
             return true;
         }
 
         public object GetObject(string Name)
         {
-            if (ObjectsRef.ContainsKey(Name))
-                return ObjectsRef[Name];
+            lock (ObjectsRef)
+            {
+                if (ObjectsRef.ContainsKey(Name))
+                    return ObjectsRef[Name];
+            }
             return null;
         }
 
         public bool UnRegisterObject(string Name)
         {
-            if (ObjectsRef.ContainsKey(Name))
+            lock (ObjectsRef)
             {
-                ObjectsRef.Remove(Name);
-                return true;
+                if (ObjectsRef.ContainsKey(Name))
+                {
+                    ObjectsRef.Remove(Name);
+                    return true;
+                }
             }
             return false;
         }
 
+        /// <summary>
+        /// Waits up to WaitTime milliseconds for the object; null when it is still missing.
+        /// </summary>
         public object WaitForObject(string Name, long WaitTime)
         {
+            DateTime End = DateTime.Now.AddMilliseconds(WaitTime);
             while (true)
             {
-                if (GetObject(Name) != null)
+                if (GetObject(Name) != null || DateTime.Now >= End)
                     break;
                 Application.DoEvents();
             }
@@ -90,7 +104,9 @@ namespace Autodesk.TELRETIA.Common
             string ServerPath = System.IO.Path.Combine(Env.GetPath(TELRETIAEnvironment.PathType.Engine), "AREXNet.exe");
             Process.Start(ServerPath);
 
-            while (true)
+            // A server that never answers ends the wait after about as many tries as
+            // ServerExists makes.
+            for (int Tries = 0; Tries < 100; Tries++)
             {
                 if (ServerExists())
                     break;
@@ -138,8 +154,9 @@ namespace Autodesk.TELRETIA.Common
                         return false;
             }
 
+            // A server that does not answer within about ten seconds counts as missing.
             bool WaitOn = false;
-            while (!WaitOn)
+            for (int Tries = 0; !WaitOn && Tries < 100; Tries++)
             {
                 try
                 {
@@ -152,7 +169,7 @@ namespace Autodesk.TELRETIA.Common
                 Thread.Sleep(100);
             }
 
-            return true;
+            return WaitOn;
         }
 
         /// <summary>

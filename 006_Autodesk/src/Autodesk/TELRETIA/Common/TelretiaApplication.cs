@@ -133,8 +133,7 @@ namespace Autodesk.TELRETIA.Common
                     return null;
 				}
 
-                // An empty class name returns null before CreateInstance, so the one-argument
-                // LoadExtension overload always fails and logs an interface error.
+                // An empty class name returns null before CreateInstance.
                 if (InstanceName == "") 
 				{
                     return null;
@@ -162,7 +161,9 @@ namespace Autodesk.TELRETIA.Common
         /// <returns>true if extension is found and is a TELRETIA Application; false otherwise</returns>
         public static bool LoadExtension(string File)
         {
-            return LoadExtension(File,"");
+            // The class is named after the library, as for standard extensions: Name.dll holds
+            // TELRETIA.Name.Application.
+            return LoadExtension(File, "TELRETIA." + System.IO.Path.GetFileNameWithoutExtension(File) + ".Application");
         }
 
         /// <summary>
@@ -334,7 +335,7 @@ namespace Autodesk.TELRETIA.Common
         /// <returns>true if extension is found and is a TELRETIA Application; false otherwise</returns>
         public bool LoadExtension(string File)
         {
-            return LoadExtension(File, "");
+            return LoadExtension(File, "TELRETIA." + System.IO.Path.GetFileNameWithoutExtension(File) + ".Application");
         }
 
         /// <summary>
