@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -66,6 +68,11 @@ namespace TELRETIA.Tests
             timer.Dispose();
         }
 
+        static IEnumerable<Control> AllControls(Control Parent)
+        {
+            return Parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+        }
+
         [Fact]
         public void ErrorsCollectLevelsAndRaiseTheEventOnSelection()
         {
@@ -76,7 +83,9 @@ namespace TELRETIA.Tests
             errors.AddError("w1", "Short lap", "tag", TELRETIAErrorLevel.Warning);
             errors.AddError("i1", "Checked", null, TELRETIAErrorLevel.Info);
             errors.AddError("w2", "Image-less warning", null);
-            Assert.Equal(4, errors.Count);
+            errors.AddError("c1", "Crashed", null, TELRETIAErrorLevel.Critical);
+            errors.AddError("x1", "Own image", null, new System.Drawing.Bitmap(16, 16));
+            Assert.Equal(6, errors.Count);
             Assert.True(errors.Is);
             Assert.Equal(7, errors.GetTag("e1"));
             Assert.Equal("Short lap", errors.GetDescription("w1"));
@@ -87,13 +96,34 @@ namespace TELRETIA.Tests
             ErrorsForm form = OpenForm<ErrorsForm>();
             Assert.Equal("Check", form.Text);
             ListView list = form.Controls.OfType<ListView>().Single();
+            Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.Name == "x1");
             list.Items.Cast<ListViewItem>().Single(i => i.Name == "w1").Selected = true;
             Assert.Equal("w1", selected.Name);
             Assert.Equal("tag", selected.Tag);
 
-            ToolStripButton warnings = form.Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripButton>().Single(b => b.Name == "TBWarnings");
-            warnings.PerformClick();
-            Assert.Equal(2, list.Items.Count);
+            ToolStripItemCollection buttons = form.Controls.OfType<ToolStrip>().Single().Items;
+            buttons.OfType<ToolStripButton>().Single(b => b.Name == "TBWarnings").PerformClick();
+            Assert.Equal(3, list.Items.Count);
+            buttons.OfType<ToolStripButton>().Single(b => b.Name == "TBErrors").PerformClick();
+            Assert.Equal(2, form.CountErrors());
+
+            // The user types a name with the filter's extension in the save dialog.
+            string report = Path.Combine(Sandbox.Root, "errors.txt");
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                Form save = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As");
+                if (save == null)
+                    return;
+                timer.Stop();
+                AllControls(save).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = report;
+                AllControls(save).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            };
+            timer.Start();
+            buttons.OfType<ToolStripButton>().Single(b => b.Name == "TBSaveAs").PerformClick();
+            timer.Dispose();
+            Assert.Contains("Broken bar", File.ReadAllText(report));
+            Assert.False(File.Exists(report + ".txt"));
             Assert.Equal("", errors.GetDescription("w1"));
             errors.Close();
 

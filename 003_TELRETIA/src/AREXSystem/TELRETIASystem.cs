@@ -296,9 +296,10 @@ namespace TELRETIA.AREXSystem
 
         bAbout = true;
 
-        fAbout.ShowDialog();
+        fAbout.ShowDialog(WindowHandle != 0 ? (IWin32Window)new HWnd(new IntPtr(WindowHandle)) : null);
 
         bAbout = false;
+        fAbout.Dispose();
       }
       catch (Exception e)
       {

@@ -64,6 +64,8 @@ namespace TELRETIA.AREXSystem
 
     public void ReCreate()
     {
+      if (this.fErrorsForm != null)
+        this.fErrorsForm.Dispose();
       this.fErrorsForm = new ErrorsForm();
 
       fErrorsForm.Errors = this;
@@ -192,7 +194,7 @@ namespace TELRETIA.AREXSystem
       {
         if (WinParent != null)
         {
-          fErrorsForm.StartPosition = FormStartPosition.CenterScreen;
+          fErrorsForm.StartPosition = FormStartPosition.CenterParent;
         }
         else
         {

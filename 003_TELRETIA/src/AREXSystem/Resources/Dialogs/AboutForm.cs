@@ -116,7 +116,12 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
       //Image
       if(FileName != null && FileName != "" &&
          File.Exists(FileName) == true)
+      {
+        // The image it replaces is released.
+        if(panelBack.BackgroundImage != null)
+          panelBack.BackgroundImage.Dispose();
         panelBack.BackgroundImage = Image.FromStream(new MemoryStream(File.ReadAllBytes(FileName)));
+      }
     }
 
     //--------

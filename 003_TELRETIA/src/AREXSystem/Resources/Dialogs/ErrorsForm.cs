@@ -247,7 +247,7 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
       Image ErrorImage)
     {
       // A null image falls back to index 1, the warning slot. Supplied images are appended after
-      // the four stock icons, at index 4 or higher, and Check accepts only 0 to 3.
+      // the four stock icons, at index 4 or higher, and Check shows them with the warnings.
       int Index = -1;
 
       if(ErrorImage != null)
@@ -381,8 +381,7 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
     /// </summary>
     public int CountErrors()
     {
-      // Counts index 2 only, so entries with the critical icon (index 3) are left out. Returns 0
-      // while the errors filter is off.
+      // Counts error (2) and critical (3) entries, whatever the filters show.
       int C = 0;
 
       foreach(object Item in items)
@@ -393,9 +392,8 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
           LItem = (ListViewItem)Item;
 
         if(LItem != null)
-          if(tbErrors.Checked == true)
-            if(LItem.ImageIndex == 2)
-              C += 1;
+          if(LItem.ImageIndex == 2 || LItem.ImageIndex == 3)
+            C += 1;
       }
 
       return C;
@@ -566,7 +564,7 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
         }
 
       if(tbWarnings.Checked == true)
-        if(Item.ImageIndex == 1)
+        if(Item.ImageIndex == 1 || Item.ImageIndex > 3)
         {
           hasWarnings = true;
           return true;
@@ -647,13 +645,14 @@ namespace TELRETIA.AREXSystem.Resources.Dialogs
     {
       // Name
       saveFileDialog.Filter = Texts.TELRETIAErrorFileFilter;
+      saveFileDialog.DefaultExt = "txt";
       saveFileDialog.OverwritePrompt = true;
 
       // Request
       if(saveFileDialog.ShowDialog(this) == DialogResult.OK)
       {
         // Name
-        String FileName = saveFileDialog.FileName + ".txt";
+        String FileName = saveFileDialog.FileName;
 
         if(File.Exists(FileName) == true)
         {
