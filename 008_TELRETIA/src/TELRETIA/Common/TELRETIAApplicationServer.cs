@@ -116,6 +116,7 @@ namespace TELRETIA.Common
                     // Registration must finish before the retry, or the second Create can fail as
                     // well.
                     AREXProcess.WaitForExit();
+                    AREXProcess.Dispose();
                     if (!AREXAppRef.Create("AREX.Application"))
                     {
                         TELRETIALogger.Set("Engine");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
+using System.Linq;
 using EnvDTE;
 using VSLangProj;
 using Microsoft.VisualStudio.TemplateWizard;
@@ -138,7 +139,8 @@ namespace Autodesk.TELRETIA.ProjectWizard
 
     private void UpdateReferences(References Refs)
     {
-      foreach(Reference Ref in Refs)
+      // A copy is walked, because references are removed and added while it runs.
+      foreach(Reference Ref in Refs.OfType<Reference>().ToList())
       {
         bool Accepted = true;
 
