@@ -103,7 +103,8 @@ namespace Autodesk.Common.DTabControlSelector
     }
 
     /// <summary>
-    /// Only the callback interface GUID gets the connection point. Any other GUID receives null.
+    /// Only the callback interface GUID gets the connection point. Any other GUID fails with
+    /// CONNECT_E_NOCONNECTION.
     /// </summary>
     public void FindConnectionPoint(ref Guid riid, out System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP)
     {
@@ -114,6 +115,7 @@ namespace Autodesk.Common.DTabControlSelector
       else
       {
         ppCP = null;
+        throw new System.Runtime.InteropServices.COMException("No connection point for this interface.", unchecked((int)0x80040200));
       }
     }
 

@@ -60,9 +60,9 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 		private System.Timers.Timer timerMousePosChecking;
 		private System.Timers.Timer timerAutoHide;
 
-        //Gets the Handle to a window at a certain point.
+        //Gets the Handle to a window at a certain point, given as one POINT structure.
         [DllImport("user32")]
-        public static extern IntPtr WindowFromPoint(int xPoint, int yPoint);
+        public static extern IntPtr WindowFromPoint(Point Point);
 
         //Gets the parent window of another window so you can run 
         //the FindWindowFromPoint repeatly until you
@@ -320,6 +320,7 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 			// Missing values default to shown and 100 percent. Any non-zero value counts as shown.
 			SelectorShown = Convert.ToBoolean(subKey.GetValue("SelectorShown", 1));
 			int number = Convert.ToInt32(subKey.GetValue("Opacity", Convert.ToInt32(100.0)));
+			subKey.Close();
 			// A stored 99 is read as fully opaque, which also means auto-hide mode.
 			if (number == 99)
 			{
@@ -342,6 +343,7 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 			// Stored as a whole percent, so 0.25 becomes 25.
 			subKey.SetValue("Opacity", Convert.ToInt32(opacityFromSettings * 100.0), RegistryValueKind.DWord);
 			subKey.SetValue("Version", 1, RegistryValueKind.DWord);
+			subKey.Close();
 		}
 
 		private void buttonClose_Click(object sender, EventArgs e) {
@@ -425,14 +427,16 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
             // selection colours.
             if (mouseOverItem == e.Index && (e.State & DrawItemState.Selected) == 0)
             {
-               g.FillRectangle(new SolidBrush(e.BackColor), itemRect);
+               using (SolidBrush Back = new SolidBrush(e.BackColor))
+                  g.FillRectangle(Back, itemRect);
                e.DrawBackground();
-               g.DrawRectangle(new Pen(SystemColors.Highlight),
+               g.DrawRectangle(SystemPens.Highlight,
                   itemRect.X, itemRect.Y, itemRect.Width - 1, itemRect.Height - 1);
             }
             else
             {
-				    g.FillRectangle(new SolidBrush((e.State & DrawItemState.Selected) != 0 ? SystemColors.Highlight : e.BackColor), itemRect);
+				    using (SolidBrush Back = new SolidBrush((e.State & DrawItemState.Selected) != 0 ? SystemColors.Highlight : e.BackColor))
+				        g.FillRectangle(Back, itemRect);
             }
 
 				StringFormat sf = new StringFormat();
@@ -441,9 +445,13 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 				float lineHeight = e.Font.GetHeight(g.DpiY);
 				// Text is centred vertically. An ItemHeight of 28 and a 15-pixel line give (28 -
 				// 15) / 2 = 6.5, which rounds to 6.
-				g.DrawString(listBox1.Items[e.Index].ToString(), e.Font, new SolidBrush(e.ForeColor), new Point(horzMargin + itemRect.Left, Convert.ToInt32((listBox1.ItemHeight - lineHeight) / 2.0) + itemRect.Top), sf);
+				using (SolidBrush Fore = new SolidBrush(e.ForeColor))
+					g.DrawString(listBox1.Items[e.Index].ToString(), e.Font, Fore, new Point(horzMargin + itemRect.Left, Convert.ToInt32((listBox1.ItemHeight - lineHeight) / 2.0) + itemRect.Top), sf);
 
 				e.Graphics.DrawImage(bmp, e.Bounds.X, e.Bounds.Y);
+				sf.Dispose();
+				g.Dispose();
+				bmp.Dispose();
          }
 		}
 
@@ -453,9 +461,11 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 
 			foreach (object s in listBox1.Items)
 			{
-				Graphics g = this.CreateGraphics();
-				SizeF dim = g.MeasureString(s.ToString(), listBox1.Font);
-				max = Convert.ToInt32(Math.Max(dim.Width, max));
+				using (Graphics g = this.CreateGraphics())
+				{
+					SizeF dim = g.MeasureString(s.ToString(), listBox1.Font);
+					max = Convert.ToInt32(Math.Max(dim.Width, max));
+				}
 			}
 
 			// Returns the widest text plus padding. An empty list returns 20, which SetIdealSize
@@ -908,7 +918,7 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
             IntPtr ControlAtThisMouse;
             try
             {
-                ControlAtThisMouse = WindowFromPoint(p.X, Cursor.Position.Y);
+                ControlAtThisMouse = WindowFromPoint(p);
             }
             catch (TypeLoadException)
             {
