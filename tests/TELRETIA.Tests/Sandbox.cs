@@ -19,6 +19,7 @@ namespace TELRETIA.Tests
 
         static Sandbox()
         {
+            Directory.CreateDirectory(Root);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
             Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(Root, "eventlog"));
             Environment.SetEnvironmentVariable("MONO_PATH", Engine);
