@@ -104,9 +104,10 @@ namespace Autodesk.TELRETIA.Common
             string ServerPath = System.IO.Path.Combine(Env.GetPath(TELRETIAEnvironment.PathType.Engine), "AREXNet.exe");
             Process.Start(ServerPath);
 
-            // A server that never answers ends the wait after about as many tries as
-            // ServerExists makes.
-            for (int Tries = 0; Tries < 100; Tries++)
+            // A server that never answers ends the wait after about ten seconds, or after the one
+            // ServerExists call that was still waiting then.
+            DateTime End = DateTime.Now.AddSeconds(10);
+            while (DateTime.Now < End)
             {
                 if (ServerExists())
                     break;
