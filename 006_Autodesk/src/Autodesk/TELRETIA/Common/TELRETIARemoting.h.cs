@@ -157,7 +157,8 @@ namespace Autodesk.TELRETIA.Common
 
             // A server that does not answer within about ten seconds counts as missing.
             bool WaitOn = false;
-            for (int Tries = 0; !WaitOn && Tries < 100; Tries++)
+            DateTime End = DateTime.Now.AddSeconds(10);
+            while (!WaitOn && DateTime.Now < End)
             {
                 try
                 {
