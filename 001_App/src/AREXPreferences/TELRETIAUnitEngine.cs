@@ -5,11 +5,9 @@ using App.Logging;
 using App.Model;
 using Autodesk.TELRETIA.Common;
 using Autodesk.TELRETIA.Math;
-using Composites;
 using EntityDecoding;
 using ErrorCatalog;
 using Expressions;
-using StateSnapshots;
 using UnitSchema;
 using Units;
 using XmlHelpers;
@@ -143,18 +141,18 @@ namespace TELRETIA.AREXPreferences
           continue;
 
         ExpressionPart Part = new ExpressionPart();
-        Part.Anchor = fGroups[XmlAttributeReader.GetAttributeValue(Child, UnitSchemaKeys.Group)];
-        Part.Target = Part.Anchor.Find(XmlAttributeReader.GetAttributeValue(Child, UnitSchemaKeys.UnitName));
-        if (Part.Target == null)
+        Part.Group = fGroups[XmlAttributeReader.GetAttributeValue(Child, UnitSchemaKeys.Group)];
+        Part.Unit = Part.Group.Find(XmlAttributeReader.GetAttributeValue(Child, UnitSchemaKeys.UnitName));
+        if (Part.Unit == null)
           throw new XmlException("Unknown unit " + XmlAttributeReader.GetAttributeValue(Child, UnitSchemaKeys.UnitName));
         int Power = XmlAttributeReader.GetIntAttribute(Child, UnitSchemaKeys.Power);
-        Part.Revision = Power != 0 ? Power : 1;
+        Part.Power = Power != 0 ? Power : 1;
 
-        Operand Term = new Operand();
-        Term.Secondary = Part;
+        Operand Operand = new Operand();
+        Operand.Term = Part;
         if (Expression.Left == null)
         {
-          Expression.Left = Term;
+          Expression.Left = Operand;
           continue;
         }
         if (Expression.Right != null)
@@ -164,10 +162,10 @@ namespace TELRETIA.AREXPreferences
           Inner.Operator = Expression.Operator;
           Inner.Right = Expression.Right;
           Expression.Left = new Operand();
-          Expression.Left.Primary = Inner;
+          Expression.Left.Expression = Inner;
         }
         Expression.Operator = Operator;
-        Expression.Right = Term;
+        Expression.Right = Operand;
       }
       return Expression;
     }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Autodesk.TELRETIA.Math;
-using Composites;
-using StateSnapshots;
 
 namespace Expressions
 {
@@ -43,22 +41,22 @@ namespace Expressions
 			}
 		}
 
-		public virtual void CollectUnits(ref ExpressionNode target)
+		public virtual void CopyFrom(ref ExpressionNode source)
 		{
-			if (target != null)
+			if (source != null)
 			{
 				if (Left != null)
 				{
-					Left.CopyFrom(ref target.Left);
+					Left.CopyFrom(ref source.Left);
 				}
 				if (Right != null)
 				{
-					Right.CopyFrom(ref target.Right);
+					Right.CopyFrom(ref source.Right);
 				}
 			}
 		}
 
-		public virtual void CollectUnits(ref List<ExpressionPart> parts)
+		public virtual void TakeFirst(ref List<ExpressionPart> parts)
 		{
 			if (parts != null && parts.Count != 0)
 			{
@@ -88,31 +86,31 @@ namespace Expressions
 			double result = 1.0;
 			// A term contributes its unit factor raised to its power, so a unit with factor 0.3048
 			// and power 2 gives about 0.0929.
-			if (Left.Secondary != null && Left.Secondary.Target != null)
+			if (Left.Term != null && Left.Term.Unit != null)
 			{
-				leftValue = Left.Secondary.Target.Value;
-				if (Left.Secondary.Revision != 1.0)
+				leftValue = Left.Term.Unit.Value;
+				if (Left.Term.Power != 1.0)
 				{
-					leftValue = System.Math.Pow(leftValue, Left.Secondary.Revision);
+					leftValue = System.Math.Pow(leftValue, Left.Term.Power);
 				}
 			}
-			else if (Left.Primary != null)
+			else if (Left.Expression != null)
 			{
-				leftValue = Left.Primary.Evaluate();
+				leftValue = Left.Expression.Evaluate();
 			}
 			if (Right != null)
 			{
-				if (Right.Secondary != null && Right.Secondary.Target != null)
+				if (Right.Term != null && Right.Term.Unit != null)
 				{
-					rightValue = Right.Secondary.Target.Value;
-					if (Right.Secondary.Revision != 1.0)
+					rightValue = Right.Term.Unit.Value;
+					if (Right.Term.Power != 1.0)
 					{
-						rightValue = System.Math.Pow(rightValue, Right.Secondary.Revision);
+						rightValue = System.Math.Pow(rightValue, Right.Term.Power);
 					}
 				}
-				else if (Right.Primary != null)
+				else if (Right.Expression != null)
 				{
-					rightValue = Right.Primary.Evaluate();
+					rightValue = Right.Expression.Evaluate();
 				}
 				if (Operator == "/")
 				{
@@ -149,20 +147,20 @@ namespace Expressions
 
 		public double ApplyMultiplier(double value, double power)
 		{
-			if (Left != null && Left.Secondary != null)
+			if (Left != null && Left.Term != null)
 			{
 				// A conversion expression takes precedence over the factor; %x is replaced by the
 				// value written in plain digits (no exponent) with a '.' decimal separator, so that
 				// the calculator's '.' setting reads it whatever the current culture.
-				if (Left.Secondary.Target.Description != null && Left.Secondary.Target.Description != "")
+				if (Left.Term.Unit.Description != null && Left.Term.Unit.Description != "")
 				{
-					string text = Left.Secondary.Target.Description;
+					string text = Left.Term.Unit.Description;
 					string valueText = value.ToString("0.############################");
 					text = text.Replace("%x", valueText.Replace(TELRETIAConversion.DecimalSeparatorConversion, "."));
 					return Autodesk.TELRETIA.Math.TELRETIACalculator.Calculator.CountExpression(text, ".");
 				}
 				// A left unit with factor 0 leaves the value unchanged.
-				if (Left.Secondary.Target.Value != 0.0)
+				if (Left.Term.Unit.Value != 0.0)
 				{
 					// The factor comes from the whole expression, right side included, and is
 					// raised to the given power before it multiplies the value.
@@ -174,7 +172,7 @@ namespace Expressions
 					value *= factor;
 				}
 			}
-			else if (Left != null && Left.Primary != null)
+			else if (Left != null && Left.Expression != null)
 			{
 				double factor2 = Evaluate();
 				if (power != 1.0)
@@ -192,16 +190,16 @@ namespace Expressions
 		/// </summary>
 		public double RemoveMultiplier(double value, double power)
 		{
-			if (Left != null && Left.Secondary != null)
+			if (Left != null && Left.Term != null)
 			{
-				if (Left.Secondary.Target.Label != null && Left.Secondary.Target.Label != "")
+				if (Left.Term.Unit.Label != null && Left.Term.Unit.Label != "")
 				{
-					string text = Left.Secondary.Target.Label;
+					string text = Left.Term.Unit.Label;
 					string valueText = value.ToString("0.############################");
 					text = text.Replace("%x", valueText.Replace(TELRETIAConversion.DecimalSeparatorConversion, "."));
 					return Autodesk.TELRETIA.Math.TELRETIACalculator.Calculator.CountExpression(text, ".");
 				}
-				if (Left.Secondary.Target.Value != 0.0)
+				if (Left.Term.Unit.Value != 0.0)
 				{
 					double factor = Evaluate();
 					if (power != 1.0)
@@ -211,7 +209,7 @@ namespace Expressions
 					value /= factor;
 				}
 			}
-			else if (Left != null && Left.Primary != null)
+			else if (Left != null && Left.Expression != null)
 			{
 				double factor2 = Evaluate();
 				if (power != 1.0)
@@ -257,24 +255,24 @@ namespace Expressions
 			// replaces the built label.
 			if (((CustomText == "" || CustomText == null) && !baseName) || baseName)
 			{
-				if (Left.Secondary != null && Left.Secondary.Target != null)
+				if (Left.Term != null && Left.Term.Unit != null)
 				{
 					if (baseName)
 					{
-						text = Left.Secondary.Target.Options.BaseUnit.DecodeNumericEntities();
+						text = Left.Term.Unit.Options.BaseUnit.DecodeNumericEntities();
 					}
 					else
 					{
-						text = Left.Secondary.Target.DecodeNumericEntities();
+						text = Left.Term.Unit.DecodeNumericEntities();
 					}
-					if (Left.Secondary.Revision != 1.0)
+					if (Left.Term.Power != 1.0)
 					{
-						text += Left.Secondary.Revision;
+						text += Left.Term.Power;
 					}
 				}
-				else if (Left.Primary != null)
+				else if (Left.Expression != null)
 				{
-					text = (baseName ? Left.Primary.BaseName(1.0) : Left.Primary.FormatValue(1.0));
+					text = (baseName ? Left.Expression.BaseName(1.0) : Left.Expression.FormatValue(1.0));
 				}
 				if (Right != null)
 				{
@@ -282,24 +280,24 @@ namespace Expressions
 					// "m2" reads "(kN*m)/m2".
 					Parenthesize(ref text);
 					text += Operator;
-					if (Right.Secondary != null && Right.Secondary.Target != null)
+					if (Right.Term != null && Right.Term.Unit != null)
 					{
 						if (baseName)
 						{
-							text += Right.Secondary.Target.Options.BaseUnit.DecodeNumericEntities();
+							text += Right.Term.Unit.Options.BaseUnit.DecodeNumericEntities();
 						}
 						else
 						{
-							text += Right.Secondary.Target.DecodeNumericEntities();
+							text += Right.Term.Unit.DecodeNumericEntities();
 						}
-						if (Right.Secondary.Revision != 1.0)
+						if (Right.Term.Power != 1.0)
 						{
-							text += Right.Secondary.Revision;
+							text += Right.Term.Power;
 						}
 					}
 					else
 					{
-						string rightText = (baseName ? Right.Primary.BaseName(1.0) : Right.Primary.FormatValue(1.0));
+						string rightText = (baseName ? Right.Expression.BaseName(1.0) : Right.Expression.FormatValue(1.0));
 						Parenthesize(ref rightText);
 						text += rightText;
 					}

@@ -3,7 +3,6 @@ using Autodesk.TELRETIA.Common;
 using Autodesk.TELRETIA.Math;
 using EntityDecoding;
 using Expressions;
-using StateSnapshots;
 
 namespace Units
 {
@@ -33,15 +32,15 @@ namespace Units
 			target.Tolerance = Tolerance;
 		}
 
-		public void CollectUnitsTo(ref UnitExpression target)
+		public void CopyUnitFrom(ref UnitExpression source)
 		{
-			ExpressionNode node = target;
-			CollectUnits(ref node);
+			ExpressionNode node = source;
+			CopyFrom(ref node);
 		}
 
 		public void CollectPartsFrom(ref List<ExpressionPart> parts)
 		{
-			CollectUnits(ref parts);
+			TakeFirst(ref parts);
 		}
 
 		public string FormatScaled(double value, bool forceSymbol, double power)

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Expressions;
-using StateSnapshots;
 
-namespace Composites
+namespace Expressions
 {
   internal class Operand
   {
     #region Members
 
-    public ExpressionNode Primary = null;
-    public ExpressionPart Secondary = null;
+    public ExpressionNode Expression = null;
+    public ExpressionPart Term = null;
 
     #endregion /* Members */
 
@@ -30,16 +28,16 @@ namespace Composites
 
         // Each non-null part is copied into a fresh object, so the target never shares parts with
         // this. A null part here leaves the target's part as it was.
-        if (Primary != null)
+        if (Expression != null)
         {
-            _Data.Primary = new ExpressionNode();
-            Primary.CopyTo(ref _Data.Primary);
+            _Data.Expression = new ExpressionNode();
+            Expression.CopyTo(ref _Data.Expression);
         }
 
-        if (Secondary != null)
+        if (Term != null)
         {
-            _Data.Secondary = new ExpressionPart();
-            Secondary.CopyTo(ref _Data.Secondary);
+            _Data.Term = new ExpressionPart();
+            Term.CopyTo(ref _Data.Term);
         }
     }
 
@@ -52,18 +50,18 @@ namespace Composites
 
         // Only parts this object already has are updated. A part that is null here is not pulled
         // in from _Data.
-        if (Primary != null)
+        if (Expression != null)
         {
-            Primary.CollectUnits(ref _Data.Primary);
+            Expression.CopyFrom(ref _Data.Expression);
         }
 
-        if (Secondary != null)
+        if (Term != null)
         {
-            Secondary.CopyFrom(ref _Data.Secondary);
+            Term.CopyFrom(ref _Data.Term);
         }
     }
 
-    public void TakeFirst(ref System.Collections.Generic.List<ExpressionPart> _List)
+    public void TakeFirst(ref List<ExpressionPart> _List)
     {
         if (_List == null)
         {
@@ -74,15 +72,15 @@ namespace Composites
             return;
         }
 
-        // Order matters: Primary gets the list before Secondary takes and removes its head.
-        if (Primary != null)
+        // Order matters: Expression gets the list before Term takes and removes its head.
+        if (Expression != null)
         {
-            Primary.CollectUnits(ref _List);
+            Expression.TakeFirst(ref _List);
         }
         
-        if (Secondary != null)
+        if (Term != null)
         {
-            Secondary.TakeFirst(ref _List );
+            Term.TakeFirst(ref _List );
         }
     }
     #endregion /* Copy */

@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using EntityDecoding;
 
-namespace StateSnapshots
+namespace Expressions
 {
     class ExpressionPart 
     {
         #region Members
-        public ResourceOptions Anchor = null;
-        public EntityDecoder Target = null;
-        public int Revision;
+        public ResourceOptions Group = null;
+        public EntityDecoder Unit = null;
+        public int Power;
         #endregion /* Members */
 
         #region Constructor
@@ -20,7 +20,7 @@ namespace StateSnapshots
         #region Copy
 
         /// <summary>
-        /// This is a shallow copy: Anchor and Target end up shared, not cloned. A null target is
+        /// This is a shallow copy: Group and Unit end up shared, not cloned. A null target is
         /// ignored.
         /// </summary>
         public void CopyTo(ref ExpressionPart _Data )
@@ -31,9 +31,9 @@ namespace StateSnapshots
             }
             else
             {
-                _Data.Anchor = Anchor;
-                _Data.Target = Target;
-                _Data.Revision = Revision;
+                _Data.Group = Group;
+                _Data.Unit = Unit;
+                _Data.Power = Power;
             }
         }
 
@@ -48,9 +48,9 @@ namespace StateSnapshots
             }
             else
             {
-                Anchor = _Data.Anchor;
-                Target = _Data.Target;
-                Revision = _Data.Revision;
+                Group = _Data.Group;
+                Unit = _Data.Unit;
+                Power = _Data.Power;
             }
         }
 
@@ -70,9 +70,9 @@ namespace StateSnapshots
                 return;
             }
 
-            Target = _List[0].Target;
-            Anchor = _List[0].Anchor;
-            Revision = _List[0].Revision;
+            Unit = _List[0].Unit;
+            Group = _List[0].Group;
+            Power = _List[0].Power;
 
             _List.Remove(_List[0] );
         }
