@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using App.Logging;
-using App.Model;
 using Autodesk.TELRETIA.Common;
 using Autodesk.TELRETIA.Math;
-using EntityDecoding;
 using ErrorCatalog;
 using Expressions;
 using UnitSchema;
@@ -21,9 +19,9 @@ namespace TELRETIA.AREXPreferences
   /// </summary>
   public class TELRETIAUnitEngine : IREXUnits
   {
-    private Dictionary<string, DecoderSettings> fSystems = new Dictionary<string, DecoderSettings>();
-    private Dictionary<string, ResourceOptions> fGroups = new Dictionary<string, ResourceOptions>();
-    private Dictionary<string, ModelRecord> fCategories = new Dictionary<string, ModelRecord>();
+    private Dictionary<string, UnitSystem> fSystems = new Dictionary<string, UnitSystem>();
+    private Dictionary<string, UnitGroup> fGroups = new Dictionary<string, UnitGroup>();
+    private Dictionary<string, UnitCategory> fCategories = new Dictionary<string, UnitCategory>();
     private TELRETIAUnitsSystemType fUnitsSystem = TELRETIAUnitsSystemType.Metric;
     private TELRETIAUnitsSettings fSettings = new TELRETIAUnitsSettings();
 
@@ -65,12 +63,12 @@ namespace TELRETIA.AREXPreferences
       }
     }
 
-    private DecoderSettings GetSystem(string Name)
+    private UnitSystem GetSystem(string Name)
     {
-      DecoderSettings System;
+      UnitSystem System;
       if (!fSystems.TryGetValue(Name, out System))
       {
-        System = new DecoderSettings();
+        System = new UnitSystem();
         System.Name = Name;
         fSystems.Add(Name, System);
       }
@@ -79,17 +77,17 @@ namespace TELRETIA.AREXPreferences
 
     private void LoadGroup(XmlNode Node)
     {
-      ResourceOptions Group = new ResourceOptions();
+      UnitGroup Group = new UnitGroup();
       Group.Name = XmlAttributeReader.GetAttributeValue(Node, UnitSchemaKeys.Name);
       foreach (XmlNode UnitNode in Node.SelectNodes(UnitSchemaKeys.Unit))
       {
-        EntityDecoder Unit = new EntityDecoder();
-        Unit.FallbackText = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.Name);
-        Unit.InputText = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.DisplayName);
-        Unit.Value = XmlAttributeReader.GetDoubleAttribute(UnitNode, UnitSchemaKeys.Coefficient);
-        Unit.Description = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.Formula);
-        Unit.Label = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.RevFormula);
-        Unit.Options = Group;
+        Unit Unit = new Unit();
+        Unit.Name = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.Name);
+        Unit.Symbol = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.DisplayName);
+        Unit.Factor = XmlAttributeReader.GetDoubleAttribute(UnitNode, UnitSchemaKeys.Coefficient);
+        Unit.ToBaseExpression = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.Formula);
+        Unit.FromBaseExpression = XmlAttributeReader.GetAttributeValue(UnitNode, UnitSchemaKeys.RevFormula);
+        Unit.Group = Group;
         Group.Units.Add(Unit);
       }
       fGroups[Group.Name] = Group;
@@ -98,23 +96,23 @@ namespace TELRETIA.AREXPreferences
     /// <summary>
     /// Categories of the file (each definition names its system) or of an interface's unit set.
     /// </summary>
-    private void LoadCategories(XmlNode Node, DecoderSettings UnitSet)
+    private void LoadCategories(XmlNode Node, UnitSystem UnitSet)
     {
       foreach (XmlNode CategoryNode in Node.SelectNodes(UnitSchemaKeys.Category))
       {
         string Name = XmlAttributeReader.GetAttributeValue(CategoryNode, UnitSchemaKeys.Name);
-        ModelRecord Category;
+        UnitCategory Category;
         if (!fCategories.TryGetValue(Name, out Category))
         {
-          Category = new ModelRecord();
+          Category = new UnitCategory();
           Category.Title = Name;
           Category.Index = fCategories.Count;
           fCategories.Add(Name, Category);
         }
         foreach (XmlNode Definition in CategoryNode.SelectNodes(UnitSchemaKeys.Definition))
         {
-          DecoderSettings System = UnitSet != null ? UnitSet : GetSystem(XmlAttributeReader.GetAttributeValue(Definition, UnitSchemaKeys.SystemName));
-          Category.Children.RemoveAll(delegate(UnitExpression Expression) { return Expression.Unit == System; });
+          UnitSystem System = UnitSet != null ? UnitSet : GetSystem(XmlAttributeReader.GetAttributeValue(Definition, UnitSchemaKeys.SystemName));
+          Category.Children.RemoveAll(delegate(UnitExpression Expression) { return Expression.UnitSystem == System; });
           Category.Children.Add(LoadDefinition(Definition, System));
         }
       }
@@ -123,12 +121,12 @@ namespace TELRETIA.AREXPreferences
     /// <summary>
     /// Units joined by operators, nested to the left: "kN * m / m" is ((kN*m)/m).
     /// </summary>
-    private UnitExpression LoadDefinition(XmlNode Node, DecoderSettings System)
+    private UnitExpression LoadDefinition(XmlNode Node, UnitSystem System)
     {
       UnitExpression Expression = new UnitExpression();
-      Expression.Unit = System;
-      Expression.Scale = XmlAttributeReader.GetDoubleAttribute(Node, UnitSchemaKeys.Precision);
-      Expression.ShowSymbol = XmlAttributeReader.GetBoolAttribute(Node, UnitSchemaKeys.Exponential);
+      Expression.UnitSystem = System;
+      Expression.Precision = XmlAttributeReader.GetDoubleAttribute(Node, UnitSchemaKeys.Precision);
+      Expression.Exponential = XmlAttributeReader.GetBoolAttribute(Node, UnitSchemaKeys.Exponential);
       Expression.Tolerance = 0.001;
       Expression.DisplayType = DisplayTypeOf(XmlAttributeReader.GetAttributeValue(Node, UnitSchemaKeys.Type));
 
@@ -191,10 +189,10 @@ namespace TELRETIA.AREXPreferences
 
     private UnitExpression Find(string CategoryName, string SetName)
     {
-      ModelRecord Category;
+      UnitCategory Category;
       if (CategoryName == null || !fCategories.TryGetValue(CategoryName, out Category))
         return null;
-      return Category.Children.Find(delegate(UnitExpression Expression) { return Expression.Unit.Name == SetName; });
+      return Category.Children.Find(delegate(UnitExpression Expression) { return Expression.UnitSystem.Name == SetName; });
     }
 
     /// <summary>
@@ -355,13 +353,13 @@ namespace TELRETIA.AREXPreferences
     public double Precision(string CategoryName, double Power)
     {
       UnitExpression Expression = GetDisplay(CategoryName);
-      return Expression != null ? Expression.Scale : 0.0;
+      return Expression != null ? Expression.Precision : 0.0;
     }
 
     public bool Exponential(string CategoryName)
     {
       UnitExpression Expression = GetDisplay(CategoryName);
-      return Expression != null && Expression.ShowSymbol;
+      return Expression != null && Expression.Exponential;
     }
 
     public TELRETIAUnitsDisplayTypes DisplayType(string CategoryName)
@@ -384,12 +382,12 @@ namespace TELRETIA.AREXPreferences
 
     public bool SetPrecision(string CategoryName, double Precision)
     {
-      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.Scale = Precision; });
+      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.Precision = Precision; });
     }
 
     public bool SetExponential(string CategoryName, bool Exponential)
     {
-      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.ShowSymbol = Exponential; });
+      return SetDisplay(CategoryName, delegate(UnitExpression Expression) { Expression.Exponential = Exponential; });
     }
 
     public bool SetDisplayName(string CategoryName, string Definition)
@@ -420,7 +418,7 @@ namespace TELRETIA.AREXPreferences
     public bool SetCategories(string InterfaceName)
     {
       bool Found = false;
-      foreach (ModelRecord Category in fCategories.Values)
+      foreach (UnitCategory Category in fCategories.Values)
       {
         UnitExpression Expression = Find(Category.Title, InterfaceName);
         if (Expression == null)
@@ -431,13 +429,13 @@ namespace TELRETIA.AREXPreferences
 
         TELRETIAUnitsCategorySettingsEventArgs Args = new TELRETIAUnitsCategorySettingsEventArgs();
         Args.Name = Category.Title;
-        Args.Precision = Expression.Scale;
-        Args.Exponential = Expression.ShowSymbol;
+        Args.Precision = Expression.Precision;
+        Args.Exponential = Expression.Exponential;
         Args.DisplayType = Expression.DisplayType;
         Args.Definition = Expression.FormatValue(1.0);
         CategoryEventHandler(this, ref Args);
-        Expression.Scale = Args.Precision;
-        Expression.ShowSymbol = Args.Exponential;
+        Expression.Precision = Args.Precision;
+        Expression.Exponential = Args.Exponential;
         Expression.DisplayType = Args.DisplayType;
         if (Args.Definition != Expression.FormatValue(1.0))
           Expression.CustomText = Args.Definition;

@@ -88,7 +88,7 @@ namespace Expressions
 			// and power 2 gives about 0.0929.
 			if (Left.Term != null && Left.Term.Unit != null)
 			{
-				leftValue = Left.Term.Unit.Value;
+				leftValue = Left.Term.Unit.Factor;
 				if (Left.Term.Power != 1.0)
 				{
 					leftValue = System.Math.Pow(leftValue, Left.Term.Power);
@@ -102,7 +102,7 @@ namespace Expressions
 			{
 				if (Right.Term != null && Right.Term.Unit != null)
 				{
-					rightValue = Right.Term.Unit.Value;
+					rightValue = Right.Term.Unit.Factor;
 					if (Right.Term.Power != 1.0)
 					{
 						rightValue = System.Math.Pow(rightValue, Right.Term.Power);
@@ -152,15 +152,15 @@ namespace Expressions
 				// A conversion expression takes precedence over the factor; %x is replaced by the
 				// value written in plain digits (no exponent) with a '.' decimal separator, so that
 				// the calculator's '.' setting reads it whatever the current culture.
-				if (Left.Term.Unit.Description != null && Left.Term.Unit.Description != "")
+				if (Left.Term.Unit.ToBaseExpression != null && Left.Term.Unit.ToBaseExpression != "")
 				{
-					string text = Left.Term.Unit.Description;
+					string text = Left.Term.Unit.ToBaseExpression;
 					string valueText = value.ToString("0.############################");
 					text = text.Replace("%x", valueText.Replace(TELRETIAConversion.DecimalSeparatorConversion, "."));
 					return Autodesk.TELRETIA.Math.TELRETIACalculator.Calculator.CountExpression(text, ".");
 				}
 				// A left unit with factor 0 leaves the value unchanged.
-				if (Left.Term.Unit.Value != 0.0)
+				if (Left.Term.Unit.Factor != 0.0)
 				{
 					// The factor comes from the whole expression, right side included, and is
 					// raised to the given power before it multiplies the value.
@@ -192,14 +192,14 @@ namespace Expressions
 		{
 			if (Left != null && Left.Term != null)
 			{
-				if (Left.Term.Unit.Label != null && Left.Term.Unit.Label != "")
+				if (Left.Term.Unit.FromBaseExpression != null && Left.Term.Unit.FromBaseExpression != "")
 				{
-					string text = Left.Term.Unit.Label;
+					string text = Left.Term.Unit.FromBaseExpression;
 					string valueText = value.ToString("0.############################");
 					text = text.Replace("%x", valueText.Replace(TELRETIAConversion.DecimalSeparatorConversion, "."));
 					return Autodesk.TELRETIA.Math.TELRETIACalculator.Calculator.CountExpression(text, ".");
 				}
-				if (Left.Term.Unit.Value != 0.0)
+				if (Left.Term.Unit.Factor != 0.0)
 				{
 					double factor = Evaluate();
 					if (power != 1.0)
@@ -259,11 +259,11 @@ namespace Expressions
 				{
 					if (baseName)
 					{
-						text = Left.Term.Unit.Options.BaseUnit.DecodeNumericEntities();
+						text = Left.Term.Unit.Group.BaseUnit.GetSymbol();
 					}
 					else
 					{
-						text = Left.Term.Unit.DecodeNumericEntities();
+						text = Left.Term.Unit.GetSymbol();
 					}
 					if (Left.Term.Power != 1.0)
 					{
@@ -284,11 +284,11 @@ namespace Expressions
 					{
 						if (baseName)
 						{
-							text += Right.Term.Unit.Options.BaseUnit.DecodeNumericEntities();
+							text += Right.Term.Unit.Group.BaseUnit.GetSymbol();
 						}
 						else
 						{
-							text += Right.Term.Unit.DecodeNumericEntities();
+							text += Right.Term.Unit.GetSymbol();
 						}
 						if (Right.Term.Power != 1.0)
 						{

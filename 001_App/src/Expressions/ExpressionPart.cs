@@ -1,13 +1,13 @@
 using System.Collections.Generic;
-using EntityDecoding;
+using Units;
 
 namespace Expressions
 {
     class ExpressionPart 
     {
         #region Members
-        public ResourceOptions Group = null;
-        public EntityDecoder Unit = null;
+        public UnitGroup Group = null;
+        public Unit Unit = null;
         public int Power;
         #endregion /* Members */
 

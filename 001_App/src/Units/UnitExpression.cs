@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Autodesk.TELRETIA.Common;
 using Autodesk.TELRETIA.Math;
-using EntityDecoding;
+using Autodesk.TELRETIA.Math.TELRETIAFormat;
 using Expressions;
 
 namespace Units
@@ -11,13 +11,13 @@ namespace Units
 	/// </summary>
 	internal class UnitExpression : ExpressionNode
 	{
-		public DecoderSettings Unit;
+		public UnitSystem UnitSystem;
 
-		public double Scale;
+		public double Precision;
 
 		public double Tolerance;
 
-		public bool ShowSymbol;
+		public bool Exponential;
 
 		public TELRETIAUnitsDisplayTypes DisplayType;
 
@@ -25,9 +25,9 @@ namespace Units
 		{
 			ExpressionNode node = target;
 			CopyTo(ref node);
-			target.Unit = Unit;
-			target.Scale = Scale;
-			target.ShowSymbol = ShowSymbol;
+			target.UnitSystem = UnitSystem;
+			target.Precision = Precision;
+			target.Exponential = Exponential;
 			target.DisplayType = DisplayType;
 			target.Tolerance = Tolerance;
 		}
@@ -43,25 +43,25 @@ namespace Units
 			TakeFirst(ref parts);
 		}
 
-		public string FormatScaled(double value, bool forceSymbol, double power)
+		public string FormatScaled(double value, bool forceExponential, double power)
 		{
-			// Plain feet-inch and inch values (in inches) are formatted by Scale with the format
-			// type, 0 (FEET) for feet and inches and 1 (INCHES) for inches.
+			// Plain feet-inch and inch values (in inches) are formatted by Precision with the format
+			// type, FEET for feet and inches and INCHES for inches.
 			if (power == 1.0 && DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalFeetInches)
 			{
-				return TELRETIAConversion.Format(value, Scale, 0);
+				return TELRETIAConversion.Format(value, Precision, TELRETIAFormat.FEET);
 			}
 			if (power == 1.0 && DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalInches)
 			{
-				return TELRETIAConversion.Format(value, Scale, 1);
+				return TELRETIAConversion.Format(value, Precision, TELRETIAFormat.INCHES);
 			}
-			double scale = Scale;
-			// With a power applied, Tolerance is used as the scale in place of Scale.
+			double precision = Precision;
+			// With a power applied, Tolerance is used as the precision in place of Precision.
 			if (power != 1.0 && (DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalFeetInches || DisplayType == TELRETIAUnitsDisplayTypes.ImperialFractionalInches))
 			{
-				scale = Tolerance;
+				precision = Tolerance;
 			}
-			return TELRETIAConversion.Format(value, scale, forceSymbol || ShowSymbol, true);
+			return TELRETIAConversion.Format(value, precision, forceExponential || Exponential, true);
 		}
 
 		public override string FormatValue(double power)

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
-namespace EntityDecoding
+namespace Units
 {
   /// <summary>
   /// A unit system of the units file ("metric", "imperial"), or an interface's unit set.
   /// </summary>
-  internal class DecoderSettings
+  internal class UnitSystem
   {
     public string Name;
   }
@@ -14,12 +14,12 @@ namespace EntityDecoding
   /// A unit group of the units file ("length"): its units in file order, the first being the
   /// group's base unit.
   /// </summary>
-  internal class ResourceOptions
+  internal class UnitGroup
   {
     public string Name;
-    public List<EntityDecoder> Units = new List<EntityDecoder>();
+    public List<Unit> Units = new List<Unit>();
 
-    public EntityDecoder BaseUnit
+    public Unit BaseUnit
     {
       get { return Units.Count > 0 ? Units[0] : null; }
     }
@@ -27,9 +27,9 @@ namespace EntityDecoding
     /// <summary>
     /// The unit of that name, or null.
     /// </summary>
-    public EntityDecoder Find(string Name)
+    public Unit Find(string Name)
     {
-      return Units.Find(delegate(EntityDecoder Unit) { return Unit.FallbackText == Name; });
+      return Units.Find(delegate(Unit Unit) { return Unit.Name == Name; });
     }
   }
 }

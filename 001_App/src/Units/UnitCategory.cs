@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace App.Model
+namespace Units
 {
-    internal class ModelRecord
+    internal class UnitCategory
     {
         public TextModels.ModuleInfo Module;
         public string Title;
@@ -12,9 +12,9 @@ namespace App.Model
         /// <summary>
         /// Starts empty rather than null, so callers can add items without a check.
         /// </summary>
-        public List<Units.UnitExpression> Children = new List<Units.UnitExpression>();
+        public List<UnitExpression> Children = new List<UnitExpression>();
         public object Payload;
-        public ModelRecord()
+        public UnitCategory()
         {
         }
     }
