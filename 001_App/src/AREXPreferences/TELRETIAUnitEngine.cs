@@ -58,7 +58,7 @@ namespace TELRETIA.AREXPreferences
       catch (Exception Ex)
       {
         Logger.ConfigureSource(Logger.EngineName);
-        Logger.LogErrorText(ErrorMessages.SourceObject.UnitsLoadFailed, FileName + " / " + Ex.Message);
+        Logger.LogErrorText(ErrorMessages.ErrorCode.UnitsLoadFailed, FileName + " / " + Ex.Message);
         return false;
       }
     }
@@ -213,7 +213,7 @@ namespace TELRETIA.AREXPreferences
       if (Expression == null)
       {
         Logger.ConfigureSource(Logger.EngineName);
-        Logger.LogErrorText(ErrorMessages.SourceObject.InterfaceUnitsLoadFailed, InterfaceName + " / " + CategoryName);
+        Logger.LogErrorText(ErrorMessages.ErrorCode.InterfaceUnitsLoadFailed, InterfaceName + " / " + CategoryName);
       }
       return Expression;
     }

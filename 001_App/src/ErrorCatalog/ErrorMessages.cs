@@ -10,7 +10,7 @@ namespace ErrorCatalog
 		/// <summary>
 		/// Error code constants.
 		/// </summary>
-		public enum SourceObject { Unknown = 0, InputOutputError = 0x1, ManagerBinaryMissing = 0x3E8, ExtensionExecutionFailed = 0x3E9, XmlParseFatal = 0x5DC, AssemblyClassCreateFailed = 0x7D0/*ER_ASSEMBLY_CLASS*/, ExtensionNotApplication = 0x7D1/*ER_IREXAPP_EXPECTED*/, EngineLoadFailed = 0x7D2/*ER_APPLICATION_START*/, PreferencesLoadFailed = 0x7D3/*ER_LOAD_ENGINE*/, SystemComponentLoadFailed = 0x7D4/*ER_LOAD_SYSTEM*/, EngineKeyMissing = 0x7D5/*ER_GET_ENGINE*/, LanguageValueMissing = 0x7D6/*ER_GET_LANGUAGE*/, ProductLoadFailed = 0x7D7/*ER_LOAD_PRODUCT*/, RegistryAccessDenied = 0x7D8/*ER_MODULE_MANAGER*/, UnitsLoadFailed = 0x7E4/*ER_LOAD_UNITS*/, InterfaceUnitsLoadFailed = 0x7E5/*ER_GETTING_UNITS*/, ServiceStartFailed = 0xBB8/*ER_LAUNCH_TELRETIA_SERVICE*/, ServiceStopFailed = 0xBB9/*ER_STOP_TELRETIA_SERVICE*/
+		public enum ErrorCode { Unknown = 0, InputOutputError = 0x1, ManagerBinaryMissing = 0x3E8, ExtensionExecutionFailed = 0x3E9, XmlParseFatal = 0x5DC, AssemblyClassCreateFailed = 0x7D0/*ER_ASSEMBLY_CLASS*/, ExtensionNotApplication = 0x7D1/*ER_IREXAPP_EXPECTED*/, EngineLoadFailed = 0x7D2/*ER_APPLICATION_START*/, PreferencesLoadFailed = 0x7D3/*ER_LOAD_ENGINE*/, SystemComponentLoadFailed = 0x7D4/*ER_LOAD_SYSTEM*/, EngineKeyMissing = 0x7D5/*ER_GET_ENGINE*/, LanguageValueMissing = 0x7D6/*ER_GET_LANGUAGE*/, ProductLoadFailed = 0x7D7/*ER_LOAD_PRODUCT*/, RegistryAccessDenied = 0x7D8/*ER_MODULE_MANAGER*/, UnitsLoadFailed = 0x7E4/*ER_LOAD_UNITS*/, InterfaceUnitsLoadFailed = 0x7E5/*ER_GETTING_UNITS*/, ServiceStartFailed = 0xBB8/*ER_LAUNCH_TELRETIA_SERVICE*/, ServiceStopFailed = 0xBB9/*ER_STOP_TELRETIA_SERVICE*/
 		}
 
 		/// <summary>
@@ -21,7 +21,7 @@ namespace ErrorCatalog
 			/// <summary>
 			/// Error code.
 			/// </summary>
-			public SourceObject Code;
+			public ErrorCode Code;
 			/// <summary>
 			/// Error text.
 			/// </summary>
@@ -36,7 +36,7 @@ namespace ErrorCatalog
 			/// </summary>
 			/// <param name="e">Error code.</param>
 			/// <param name="m">Error text.</param>
-			public ErrorEntry(SourceObject e, string m)
+			public ErrorEntry(ErrorCode e, string m)
 			{
 				// This constructor gives the entry the Normal presentation mode; only entries
 				// built with the three-argument constructor are Critical.
@@ -51,7 +51,7 @@ namespace ErrorCatalog
 			/// <param name="e">Error code.</param>
 			/// <param name="m">Error text.</param>
 			/// <param name="_mode">Mode of error message presentation to the user.</param>
-			public ErrorEntry(SourceObject e, string m, Logger.EventCategory _mode)
+			public ErrorEntry(ErrorCode e, string m, Logger.EventCategory _mode)
 			{
 				Code = e;
 				Text = m;
@@ -60,35 +60,35 @@ namespace ErrorCatalog
 		}
 
 		/// <summary>
-		/// Every named SourceObject value has one entry. Lookups scan the table in order and stop
+		/// Every named ErrorCode value has one entry. Lookups scan the table in order and stop
 		/// at the first match, so if a code were listed twice only its first entry would ever be
 		/// used.
 		/// </summary>
 		private static ErrorEntry[] Entries = new ErrorEntry[]
 		{
-			new ErrorEntry(SourceObject.Unknown, "Unknown error")
-			, new ErrorEntry(SourceObject.InputOutputError, "Input/Output error")
-			, new ErrorEntry(SourceObject.ManagerBinaryMissing, "Revit Extensions manager binary has not been found")
-			, new ErrorEntry(SourceObject.ExtensionExecutionFailed, "Manager could not execute extension")
-			, new ErrorEntry(SourceObject.XmlParseFatal, "XML Parser fatal error")
+			new ErrorEntry(ErrorCode.Unknown, "Unknown error")
+			, new ErrorEntry(ErrorCode.InputOutputError, "Input/Output error")
+			, new ErrorEntry(ErrorCode.ManagerBinaryMissing, "Revit Extensions manager binary has not been found")
+			, new ErrorEntry(ErrorCode.ExtensionExecutionFailed, "Manager could not execute extension")
+			, new ErrorEntry(ErrorCode.XmlParseFatal, "XML Parser fatal error")
 
-			, new ErrorEntry(SourceObject.AssemblyClassCreateFailed, "Error create extension assembly class! (TELRETIAApplicationCaller.CreateAssemblyClass)", Logger.EventCategory.Critical)
-			, new ErrorEntry(SourceObject.ExtensionNotApplication, "Extension assembly class does not implement IREXApplication! (TELRETIAApplicationCaller.LoadExtension)", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.AssemblyClassCreateFailed, "Error create extension assembly class! (TELRETIAApplicationCaller.CreateAssemblyClass)", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.ExtensionNotApplication, "Extension assembly class does not implement IREXApplication! (TELRETIAApplicationCaller.LoadExtension)", Logger.EventCategory.Critical)
 
-			, new ErrorEntry(SourceObject.EngineLoadFailed, "Error load engine! (TELRETIAEnvironment.LoadEngine)", Logger.EventCategory.Critical)
-			, new ErrorEntry(SourceObject.PreferencesLoadFailed, "Error load preferences component! (TELRETIAEnvironment.LoadEngine)", Logger.EventCategory.Critical)
-			, new ErrorEntry(SourceObject.SystemComponentLoadFailed, "Error load system component! (TELRETIAEnvironment.LoadEngine)", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.EngineLoadFailed, "Error load engine! (TELRETIAEnvironment.LoadEngine)", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.PreferencesLoadFailed, "Error load preferences component! (TELRETIAEnvironment.LoadEngine)", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.SystemComponentLoadFailed, "Error load system component! (TELRETIAEnvironment.LoadEngine)", Logger.EventCategory.Critical)
 
-			, new ErrorEntry(SourceObject.ProductLoadFailed, "Error load product component! (TELRETIAEnvironment.LoadProduct)")
-			, new ErrorEntry(SourceObject.EngineKeyMissing, "No engine registry key! (TELRETIAEnvironment.GetEngineKey)", Logger.EventCategory.Critical)
-			, new ErrorEntry(SourceObject.LanguageValueMissing, "No language registry value! (TELRETIAEnvironment.GetLanguage)")
-			, new ErrorEntry(SourceObject.RegistryAccessDenied, "Access error on TELRETIAEnvironment!", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.ProductLoadFailed, "Error load product component! (TELRETIAEnvironment.LoadProduct)")
+			, new ErrorEntry(ErrorCode.EngineKeyMissing, "No engine registry key! (TELRETIAEnvironment.GetEngineKey)", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.LanguageValueMissing, "No language registry value! (TELRETIAEnvironment.GetLanguage)")
+			, new ErrorEntry(ErrorCode.RegistryAccessDenied, "Access error on TELRETIAEnvironment!", Logger.EventCategory.Critical)
 
-			, new ErrorEntry(SourceObject.UnitsLoadFailed, "Error loading units! (TELRETIAUnitEngine.LoadUnits)", Logger.EventCategory.Critical)
-			, new ErrorEntry(SourceObject.InterfaceUnitsLoadFailed, "Error loading interface units! TELRETIAUnitEngine.GetEngine", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.UnitsLoadFailed, "Error loading units! (TELRETIAUnitEngine.LoadUnits)", Logger.EventCategory.Critical)
+			, new ErrorEntry(ErrorCode.InterfaceUnitsLoadFailed, "Error loading interface units! TELRETIAUnitEngine.GetEngine", Logger.EventCategory.Critical)
 
-			, new ErrorEntry(SourceObject.ServiceStartFailed, "Could not launch TELRETIA Service")
-			, new ErrorEntry(SourceObject.ServiceStopFailed, "Could not stop TELRETIA Service")
+			, new ErrorEntry(ErrorCode.ServiceStartFailed, "Could not launch TELRETIA Service")
+			, new ErrorEntry(ErrorCode.ServiceStopFailed, "Could not stop TELRETIA Service")
 		};
 
 		/// <summary>
@@ -96,7 +96,7 @@ namespace ErrorCatalog
 		/// </summary>
 		/// <param name="e">The code of error message.</param>
 		/// <returns>The title of error message.</returns>
-		public static string GetMessage(SourceObject e)
+		public static string GetMessage(ErrorCode e)
 		{
 			// A linear scan is used. The result is the formatted text, so an entry that is found
 			// always starts with its hex code.
@@ -107,7 +107,7 @@ namespace ErrorCatalog
 			}
 
 			// This is reached only for a value with no entry, such as an integer cast to
-			// SourceObject. SourceObject.Unknown itself has an entry and yields "0 : Unknown
+			// ErrorCode. ErrorCode.Unknown itself has an entry and yields "0 : Unknown
 			// error".
 			return "UNKNOWN";
 		}
@@ -117,7 +117,7 @@ namespace ErrorCatalog
 		/// </summary>
 		/// <param name="e">The code of error message.</param>
 		/// <returns>The mode of error message presentation to the user.</returns>
-		public static Logger.EventCategory GetMode(SourceObject e)
+		public static Logger.EventCategory GetMode(ErrorCode e)
 		{
 			foreach (ErrorEntry m in Entries)
 			{

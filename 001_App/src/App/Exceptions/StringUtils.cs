@@ -91,80 +91,80 @@ namespace App.Logging
         private string sourceName = "";
 
         /// <summary>
-        /// The message text and event category both come from the same element.
+        /// The message text and event category both come from the same code.
         /// </summary>
-        private void WriteError(ErrorCatalog.ErrorMessages.SourceObject el)
+        private void WriteError(ErrorCatalog.ErrorMessages.ErrorCode code)
         {
-            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(el), ErrorCatalog.ErrorMessages.GetMode(el));
+            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(code), ErrorCatalog.ErrorMessages.GetMode(code));
         }
 
-        private void WriteErrorKind(ErrorCatalog.ErrorMessages.SourceObject el, EventCategory eventType)
+        private void WriteErrorKind(ErrorCatalog.ErrorMessages.ErrorCode code, EventCategory eventType)
         {
-            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(el), eventType);
+            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(code), eventType);
         }
 
-        private void WriteErrorText(ErrorCatalog.ErrorMessages.SourceObject el, string message)
+        private void WriteErrorText(ErrorCatalog.ErrorMessages.ErrorCode code, string message)
         {
-            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(el) + " : " + message, ErrorCatalog.ErrorMessages.GetMode(el));
+            WriteEntry(LogLevel.Error, ErrorCatalog.ErrorMessages.GetMessage(code) + " : " + message, ErrorCatalog.ErrorMessages.GetMode(code));
         }
 
         /// <summary>
-        /// Only the message is written here, unlike WriteErrorText, which puts the element text in
+        /// Only the message is written here, unlike WriteErrorText, which puts the code's text in
         /// front.
         /// </summary>
-        private void WriteErrorTextKind(ErrorCatalog.ErrorMessages.SourceObject el, string message, EventCategory eventType)
+        private void WriteErrorTextKind(ErrorCatalog.ErrorMessages.ErrorCode code, string message, EventCategory eventType)
         {
             WriteEntry(LogLevel.Error, message, eventType);
         }
 
-        public static void LogError(ErrorCatalog.ErrorMessages.SourceObject el)
+        public static void LogError(ErrorCatalog.ErrorMessages.ErrorCode code)
         {
-            GetInstance().WriteError(el);
+            GetInstance().WriteError(code);
         }
 
-        public static void LogErrorKind(ErrorCatalog.ErrorMessages.SourceObject el, EventCategory eventType)
+        public static void LogErrorKind(ErrorCatalog.ErrorMessages.ErrorCode code, EventCategory eventType)
         {
-            GetInstance().WriteErrorKind(el, eventType);
+            GetInstance().WriteErrorKind(code, eventType);
         }
 
-        public static void LogErrorException(ErrorCatalog.ErrorMessages.SourceObject el, System.Exception message)
+        public static void LogErrorException(ErrorCatalog.ErrorMessages.ErrorCode code, System.Exception ex)
         {
-            GetInstance().WriteErrorText(el, FormatException(message));
+            GetInstance().WriteErrorText(code, FormatException(ex));
         }
 
-        public static void LogErrorExceptionKind(ErrorCatalog.ErrorMessages.SourceObject el, System.Exception message, EventCategory eventType)
+        public static void LogErrorExceptionKind(ErrorCatalog.ErrorMessages.ErrorCode code, System.Exception ex, EventCategory eventType)
         {
-            GetInstance().WriteErrorTextKind(el, FormatException(message), eventType);
+            GetInstance().WriteErrorTextKind(code, FormatException(ex), eventType);
         }
 
-        public static void LogErrorText(ErrorCatalog.ErrorMessages.SourceObject el, string message)
+        public static void LogErrorText(ErrorCatalog.ErrorMessages.ErrorCode code, string message)
         {
-            GetInstance().WriteErrorText(el, message);
+            GetInstance().WriteErrorText(code, message);
         }
 
-        public static void LogErrorTextKind(ErrorCatalog.ErrorMessages.SourceObject el, string message, EventCategory eventType)
+        public static void LogErrorTextKind(ErrorCatalog.ErrorMessages.ErrorCode code, string message, EventCategory eventType)
         {
-            GetInstance().WriteErrorTextKind(el, message, eventType);
+            GetInstance().WriteErrorTextKind(code, message, eventType);
         }
 
-        private void WriteWarning(ErrorCatalog2.ErrorMessages.ElementObject el)
+        private void WriteWarning(ErrorCatalog.WarningMessages.WarningCode code)
         {
-            WriteEntry(LogLevel.Warning, ErrorCatalog2.ErrorMessages.GetMessage(el), EventCategory.Normal);
+            WriteEntry(LogLevel.Warning, ErrorCatalog.WarningMessages.GetMessage(code), EventCategory.Normal);
         }
 
-        private void WriteWarningText(ErrorCatalog2.ErrorMessages.ElementObject el, string message)
+        private void WriteWarningText(ErrorCatalog.WarningMessages.WarningCode code, string message)
         {
-            WriteEntry(LogLevel.Warning, ErrorCatalog2.ErrorMessages.GetMessage(el) + " : " + message, EventCategory.Normal);
+            WriteEntry(LogLevel.Warning, ErrorCatalog.WarningMessages.GetMessage(code) + " : " + message, EventCategory.Normal);
         }
 
-        public static void LogWarning(ErrorCatalog2.ErrorMessages.ElementObject el)
+        public static void LogWarning(ErrorCatalog.WarningMessages.WarningCode code)
         {
-            GetInstance().WriteWarning(el);
+            GetInstance().WriteWarning(code);
         }
 
-        public static void LogWarningText(ErrorCatalog2.ErrorMessages.ElementObject el, string message)
+        public static void LogWarningText(ErrorCatalog.WarningMessages.WarningCode code, string message)
         {
-            GetInstance().WriteWarningText(el, message);
+            GetInstance().WriteWarningText(code, message);
         }
 
         public LogLevel GetMinimumLevel()
@@ -220,39 +220,39 @@ namespace App.Logging
 
         /// <summary>
         /// Every Configure method resets level, tags and format to the defaults first, so settings
-        /// from an earlier call are lost. An empty fileName gives the source name "AREX." plus the
+        /// from an earlier call are lost. An empty name gives the source name "AREX." plus the
         /// executing assembly name.
         /// </summary>
-        public static void ConfigureSource(string fileName)
+        public static void ConfigureSource(string name)
         {
             GetInstance().InitializeDefaults();
-            GetInstance().SetSourceName(fileName );
+            GetInstance().SetSourceName(name);
         }
         /// <summary>
-        /// context is used as the text log file path.
+        /// logFile is the text log file path.
         /// </summary>
-        public static void ConfigureSourceFile(string fileName, string context)
+        public static void ConfigureSourceFile(string name, string logFile)
         {
             GetInstance().InitializeDefaults();
-            GetInstance().logFilePath = context;
-            GetInstance().SetSourceName(fileName);
+            GetInstance().logFilePath = logFile;
+            GetInstance().SetSourceName(name);
         }
 
-        public static void ConfigureSourceFileFormat(string fileName, string context, string pattern)
+        public static void ConfigureSourceFileFormat(string name, string logFile, string pattern)
         {
             GetInstance().InitializeDefaults();
-            GetInstance().logFilePath = context;
+            GetInstance().logFilePath = logFile;
             GetInstance().SetLogFormat(pattern);
-            GetInstance().SetSourceName(fileName);
+            GetInstance().SetSourceName(name);
         }
 
-        public static void ConfigureFull(string fileName, string context, string pattern, LogLevel logLevel)
+        public static void ConfigureFull(string name, string logFile, string pattern, LogLevel logLevel)
         {
             GetInstance().InitializeDefaults();
-            GetInstance().logFilePath = context;
+            GetInstance().logFilePath = logFile;
             GetInstance().SetLogFormat(pattern);
             GetInstance().SetMinimumLevel(logLevel);
-            GetInstance().SetSourceName(fileName);
+            GetInstance().SetSourceName(name);
         }
 
         public static string FormatException(System.Exception ex)
@@ -412,14 +412,14 @@ namespace App.Logging
             }
         }
 
-        private void SetSourceName( string fileName)
+        private void SetSourceName( string name)
         {
-            if (fileName == "")
+            if (name == "")
             {
-                fileName = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
+                name = System.Reflection.Assembly.GetExecutingAssembly().GetName().Name;
             }
 
-            sourceName = "AREX." + fileName ;
+            sourceName = "AREX." + name ;
         }
 
         /// <summary>
