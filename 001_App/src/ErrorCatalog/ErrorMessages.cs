@@ -34,27 +34,27 @@ namespace ErrorCatalog
 			/// <summary>
 			/// Constructor.
 			/// </summary>
-			/// <param name="e">Error code.</param>
-			/// <param name="m">Error text.</param>
-			public ErrorEntry(ErrorCode e, string m)
+			/// <param name="code">Error code.</param>
+			/// <param name="text">Error text.</param>
+			public ErrorEntry(ErrorCode code, string text)
 			{
 				// This constructor gives the entry the Normal presentation mode; only entries
 				// built with the three-argument constructor are Critical.
-				Code = e;
-				Text = m;
+				Code = code;
+				Text = text;
 				Mode = Logger.EventCategory.Normal;
 			}
 			
 			/// <summary>
 			/// Constructor.
 			/// </summary>
-			/// <param name="e">Error code.</param>
-			/// <param name="m">Error text.</param>
+			/// <param name="code">Error code.</param>
+			/// <param name="text">Error text.</param>
 			/// <param name="_mode">Mode of error message presentation to the user.</param>
-			public ErrorEntry(ErrorCode e, string m, Logger.EventCategory _mode)
+			public ErrorEntry(ErrorCode code, string text, Logger.EventCategory _mode)
 			{
-				Code = e;
-				Text = m;
+				Code = code;
+				Text = text;
 				Mode = _mode;
 			}
 		}
@@ -94,15 +94,15 @@ namespace ErrorCatalog
 		/// <summary>
 		/// Gets the title of error message by code.
 		/// </summary>
-		/// <param name="e">The code of error message.</param>
+		/// <param name="code">The code of error message.</param>
 		/// <returns>The title of error message.</returns>
-		public static string GetMessage(ErrorCode e)
+		public static string GetMessage(ErrorCode code)
 		{
 			// A linear scan is used. The result is the formatted text, so an entry that is found
 			// always starts with its hex code.
 			foreach (ErrorEntry m in Entries)
 			{
-				if (m.Code == e)
+				if (m.Code == code)
 					return FormatEntry(m);
 			}
 
@@ -115,13 +115,13 @@ namespace ErrorCatalog
 		/// <summary>
 		/// Gets the mode of error message presentation to the user.
 		/// </summary>
-		/// <param name="e">The code of error message.</param>
+		/// <param name="code">The code of error message.</param>
 		/// <returns>The mode of error message presentation to the user.</returns>
-		public static Logger.EventCategory GetMode(ErrorCode e)
+		public static Logger.EventCategory GetMode(ErrorCode code)
 		{
 			foreach (ErrorEntry m in Entries)
 			{
-				if (m.Code == e)
+				if (m.Code == code)
 					return m.Mode;
 			}
 
@@ -132,14 +132,14 @@ namespace ErrorCatalog
 		/// <summary>
 		/// Simple get local error text by code.
 		/// </summary>
-		/// <param name="e">The code of error message.</param>
+		/// <param name="code">The code of error message.</param>
 		/// <returns>The local error text.</returns>
-		private static string FormatEntry(ErrorEntry e)
+		private static string FormatEntry(ErrorEntry entry)
 		{
 			// The code is printed as uppercase hex with no prefix or padding. For example,
 			// ServiceStartFailed (0xBB8) gives "BB8 : Could not launch TELRETIA Service", and
 			// InputOutputError gives "1 : Input/Output error".
-			return string.Format("{0:X} : ", (int) e.Code) + e.Text;
+			return string.Format("{0:X} : ", (int) entry.Code) + entry.Text;
 		}
 	}
 }

@@ -19,18 +19,18 @@ namespace XmlHelpers
 		/// <summary>
 		///  Compare the node name with the given name, ignoring case
 		/// </summary>
-		/// <param name="e"> XML node </param>
-		/// <param name="m"> name </param>
+		/// <param name="node"> XML node </param>
+		/// <param name="name"> name </param>
 		/// <returns> Is equal </returns>
-		public static bool HasName(XmlNode e, string m)
+		public static bool HasName(XmlNode node, string name)
 		{
  			// A null node or name throws.
- 			return e.Name.ToLower() == m.ToLower();
+ 			return node.Name.ToLower() == name.ToLower();
 		}
 
-		public static string GetAttributeValue(XmlNode e, string m)
+		public static string GetAttributeValue(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
 		 if (xmlAttr != null)
 		 {
 			 return xmlAttr.Value;
@@ -40,9 +40,9 @@ namespace XmlHelpers
 		 return "";
 		}
 
-		public static int GetIntAttribute(XmlNode e, string m)
+		public static int GetIntAttribute(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
 		 int result;
 
 		 if (xmlAttr != null)
@@ -57,9 +57,9 @@ namespace XmlHelpers
 		 return 0;
 		}
 
-		public static double GetDoubleAttribute(XmlNode e, string m)
+		public static double GetDoubleAttribute(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
 		 double result;
 
 		 if (xmlAttr != null)
@@ -75,9 +75,9 @@ namespace XmlHelpers
 		 return 0D;
 		}
 
-		public static bool GetBoolAttribute(XmlNode e, string m)
+		public static bool GetBoolAttribute(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
 
 		 if (xmlAttr != null)
 		 {
@@ -92,9 +92,9 @@ namespace XmlHelpers
 		 return false;
 		}
 
-		public static object GetAttributeOrNull(XmlNode e, string m)
+		public static object GetAttributeOrNull(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = e.Attributes[m] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
 
 		 if (xmlAttr != null)
 		 {
@@ -120,24 +120,24 @@ namespace XmlHelpers
 		 return null;
 		}
 
-		public static bool ValuesEqual(object e, object m)
+		public static bool ValuesEqual(object first, object second)
 		{
 		 // Values of different runtime types are never equal, so int 5 and "5" differ. Only int
 		 // and string are compared; any other type gives false, and a null argument throws.
-		 if (e.GetType().Equals(m.GetType()))
+		 if (first.GetType().Equals(second.GetType()))
 		 {
-			 if (e.GetType().Equals(typeof(int)))
+			 if (first.GetType().Equals(typeof(int)))
 			 {
-				 if ((int) e == (int) m)
+				 if ((int) first == (int) second)
 				 {
 					 return true;
 				 }
 			 }
 			 else
 			 {
-				 if (e.GetType().Equals(typeof(string)))
+				 if (first.GetType().Equals(typeof(string)))
 				 {
-					 if ((string) e == (string) m)
+					 if ((string) first == (string) second)
 					 {
 						 return true;
 					 }

@@ -51,17 +51,17 @@ namespace App.Localization
         /// shared with the culture-name path, an unchanged id returns whatever either path loaded
         /// last.
         /// </summary>
-        public static CultureManager GetManagerByLocaleId(long e)
+        public static CultureManager GetManagerByLocaleId(long localeId)
         {
-            if ((e != currentLocaleId))
+            if ((localeId != currentLocaleId))
             {
-                currentLocaleId = e;
-                return LoadManagerByLocaleId(e);
+                currentLocaleId = localeId;
+                return LoadManagerByLocaleId(localeId);
             }
             // Covers a first request equal to the initial -1, when no manager exists yet.
             if ((object.ReferenceEquals(currentManager, null) == true))
             {
-                currentManager = new CultureManager(Assembly.GetExecutingAssembly(), e);
+                currentManager = new CultureManager(Assembly.GetExecutingAssembly(), localeId);
                 if ((currentManager.Loaded() == false))
                 {
                     // Locale id 1 is the fallback whenever the requested id does not load.
@@ -75,9 +75,9 @@ namespace App.Localization
         /// Always builds a new manager and makes it current, but leaves the remembered id
         /// untouched.
         /// </summary>
-        public static CultureManager LoadManagerByLocaleId(long e)
+        public static CultureManager LoadManagerByLocaleId(long localeId)
         {
-            currentManager = new CultureManager(Assembly.GetExecutingAssembly(), e);
+            currentManager = new CultureManager(Assembly.GetExecutingAssembly(), localeId);
             if ((currentManager.Loaded() == false))
             {
                 currentManager = new CultureManager(Assembly.GetExecutingAssembly(), 1L);
@@ -85,16 +85,16 @@ namespace App.Localization
             return currentManager;
         }
         
-        public static CultureManager GetManagerByCultureName(string e)
+        public static CultureManager GetManagerByCultureName(string cultureName)
         {
-            if ((e != currentCultureName))
+            if ((cultureName != currentCultureName))
             {
-                currentCultureName = e;
-                return LoadManagerByCultureName(e);
+                currentCultureName = cultureName;
+                return LoadManagerByCultureName(cultureName);
             }
             if ((object.ReferenceEquals(currentManager, null) == true))
             {
-                currentManager = new CultureManager(Assembly.GetExecutingAssembly(), e);
+                currentManager = new CultureManager(Assembly.GetExecutingAssembly(), cultureName);
                 if ((currentManager.Loaded() == false))
                 {
                     currentManager = new CultureManager(Assembly.GetExecutingAssembly(), "en-US");
@@ -103,9 +103,9 @@ namespace App.Localization
             return currentManager;
         }
         
-        public static CultureManager LoadManagerByCultureName(string e)
+        public static CultureManager LoadManagerByCultureName(string cultureName)
         {
-            currentManager = new CultureManager(Assembly.GetExecutingAssembly(), e);
+            currentManager = new CultureManager(Assembly.GetExecutingAssembly(), cultureName);
             if ((currentManager.Loaded() == false))
             {
                 currentManager = new CultureManager(Assembly.GetExecutingAssembly(), "en-US");
@@ -117,12 +117,12 @@ namespace App.Localization
         /// Only one saved pair is kept. A second call before RestoreCulture overwrites it, so each
         /// ApplyCulture must be matched by exactly one RestoreCulture.
         /// </summary>
-        public static void ApplyCulture(string e)
+        public static void ApplyCulture(string cultureName)
         {
             savedUiCulture = Thread.CurrentThread.CurrentUICulture;
             savedCulture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(e);
-            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(e);
+            Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(cultureName);
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(cultureName);
         }
         
         /// <summary>
