@@ -183,7 +183,7 @@ namespace TELRETIA.Common
                 if (RegKey2 != null)
                 {
                     DocumentsPathVal = DocPath;
-                    RegKey2.SetValue("Documents", (object)DocumentsPathVal);
+                    RegKey2.SetValue("Documents", DocumentsPathVal);
                     RegKey2.Close();
                 }
             }

@@ -22,8 +22,7 @@ namespace TELRETIA.Common
             // matter.
             for (idx = 0; idx < FromString.Length; idx++)
             {
-                List<char> lBytes1 = new List<char>(FromString[idx]);
-                lBytes.AddRange(lBytes1);
+                lBytes.AddRange(FromString[idx]);
             }
             MemoryStream Byte = null;
             try { Byte = new MemoryStream(Convert.FromBase64CharArray(lBytes.ToArray(), 0, lBytes.Count)); }
@@ -48,7 +47,7 @@ namespace TELRETIA.Common
             if (ListData != null)
             {
                 // Layout is a count followed by the entries; a null map is saved as count 0.
-                Data.Write((int)ListData.Count);
+                Data.Write(ListData.Count);
                 foreach (int Key in ListData.Keys)
                 {
                     Data.Write(Key);
@@ -85,7 +84,7 @@ namespace TELRETIA.Common
             BinaryWriter Data = CreateBinaryWriter();
             if (ListData != null)
             {
-                Data.Write((int)ListData.Count);
+                Data.Write(ListData.Count);
                 for (int idx = 0; idx < ListData.Count; idx++)
                 {
                     Data.Write(ListData[idx]);
@@ -173,8 +172,7 @@ namespace TELRETIA.Common
             List<char> lBytes = new List<char>();
             for (idx = 0; idx < FromString.Length; idx++)
             {
-                List<char> lBytes1 = new List<char>(FromString[idx]);
-                lBytes.AddRange(lBytes1);
+                lBytes.AddRange(FromString[idx]);
             }
             MemoryStream lData = null;
             try { lData = new MemoryStream(Convert.FromBase64CharArray(lBytes.ToArray(), 0, lBytes.Count)); }
