@@ -30,7 +30,7 @@ namespace XmlHelpers
 
 		public static string GetAttributeValue(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name];
 		 if (xmlAttr != null)
 		 {
 			 return xmlAttr.Value;
@@ -42,7 +42,7 @@ namespace XmlHelpers
 
 		public static int GetIntAttribute(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name];
 		 int result;
 
 		 if (xmlAttr != null)
@@ -59,7 +59,7 @@ namespace XmlHelpers
 
 		public static double GetDoubleAttribute(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name];
 		 double result;
 
 		 if (xmlAttr != null)
@@ -77,7 +77,7 @@ namespace XmlHelpers
 
 		public static bool GetBoolAttribute(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name];
 
 		 if (xmlAttr != null)
 		 {
@@ -94,7 +94,7 @@ namespace XmlHelpers
 
 		public static object GetAttributeOrNull(XmlNode node, string name)
 		{
-		 XmlAttribute xmlAttr = node.Attributes[name] as XmlAttribute;
+		 XmlAttribute xmlAttr = node.Attributes[name];
 
 		 if (xmlAttr != null)
 		 {
