@@ -144,7 +144,7 @@ namespace TELRETIA.AREXSystem
         Parent = new HWnd(Process.GetCurrentProcess().MainWindowHandle);
       }
 
-      Task.Parent = (IWin32Window)Parent;
+      Task.Parent = Parent;
 
       Thread StartThread = new Thread(ThreadProc);
 
@@ -161,7 +161,7 @@ namespace TELRETIA.AREXSystem
     {
       this.Steps = Steps;
 
-      this.Show((IWin32Window)null);
+      this.Show(null);
     }
     public void Show(IWin32Window Parent, int Steps)
     {
@@ -385,11 +385,11 @@ namespace TELRETIA.AREXSystem
       {
         if (fProgress == null)
         {
-          return (long)Task.Buttons;
+          return Task.Buttons;
         }
         else
         {
-          return (long)fProgress.Buttons;
+          return fProgress.Buttons;
         }
       }
       set

@@ -89,7 +89,7 @@ namespace TELRETIA.AREXSystem
     //
     public void AddError(string Name, string Description, object Tag)
     {
-      fErrorsForm.AddError(Name, Description, Tag, (Image)null);
+      fErrorsForm.AddError(Name, Description, Tag, null);
     }
     public void AddError(string Name, string Description, object Tag, Image ErrorImage)
     {
@@ -182,7 +182,7 @@ namespace TELRETIA.AREXSystem
 
       if (WinParent == null && fSystem != null)
       {
-        WinParent = (IWin32Window)fSystem.Context.Control.Parent;
+        WinParent = fSystem.Context.Control.Parent;
       }
 
 
