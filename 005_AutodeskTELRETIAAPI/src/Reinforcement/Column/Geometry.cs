@@ -60,8 +60,8 @@ namespace Autodesk.TELRETIA.API.Reinforcement.Column
         }
 
         /// <summary>
-        /// Radius for circular sections; ignored by nothing here, so callers must match it with
-        /// Type.
+        /// Radius for circular sections; nothing here ties it to Type, so callers must match the
+        /// two.
         /// </summary>
         public double rad
         {

@@ -27,7 +27,7 @@ namespace Autodesk.TELRETIA.API.Reinforcement.Column
         double m_dt = 0.0;
         double m_lt = 0.0;
         double m_cover = 0.0;
-        double m_s = 0.0;
+        double m_Lap = 0.0;
         Rebar m_Bar = null;
         Hook m_HookBar = null;
 
@@ -110,18 +110,15 @@ namespace Autodesk.TELRETIA.API.Reinforcement.Column
             }
         }
 
-        /// <summary>
-        /// Lap is backed by a field named m_s; the name is kept as it stands.
-        /// </summary>
         public double Lap
         {
             get
             {
-                return m_s;
+                return m_Lap;
             }
             set
             {
-                m_s = value;
+                m_Lap = value;
             }
         }
 
