@@ -370,17 +370,17 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 				int width = Math.Max(GetMaxItemWidth(), minListBoxWidth);
 				// Example: 5 items give 28 * 5 + 2 = 142 pixels.
 				int height = Math.Max(itemHeight * listBox1.Items.Count + 2, minListBoxHeight);
-				int left = (width + 2 * margin);
-				int blahHeight = height + toolStrip1.Height + 2 * margin;
+				int formWidth = width + 2 * margin;
+				int contentHeight = height + toolStrip1.Height + 2 * margin;
 
 				// If the list does not fit the master dialog, the item height shrinks so all items
 				// fit. Example: height 200, toolbar 25 and 10 items give (200 - 39) / 10 = 16. The
 				// count check avoids dividing by zero.
-				if (blahHeight > masterDialogHeight && listBox1.Items.Count > 0)
+				if (contentHeight > masterDialogHeight && listBox1.Items.Count > 0)
 				{
 					itemHeight = (masterDialogHeight - (2 + toolStrip1.Height + 2 * margin))/ listBox1.Items.Count;
 					height = Math.Max(itemHeight * listBox1.Items.Count + 2, minListBoxHeight);
-					blahHeight = height + toolStrip1.Height + 2 * margin;
+					contentHeight = height + toolStrip1.Height + 2 * margin;
 				}
 
 				// The 10-pixel floor wins over the fit, so very long lists can still extend past
@@ -388,7 +388,7 @@ namespace Autodesk.Common.DTabControlSelector.Resources.Dialogs
 				itemHeight = Math.Max(itemHeight, minListBoxHeight);
 				listBox1.ItemHeight = itemHeight;
 
-				SetDesktopBounds(masterDialogX - left, masterDialogY, left, masterDialogHeight);
+				SetDesktopBounds(masterDialogX - formWidth, masterDialogY, formWidth, masterDialogHeight);
 				listBox1.SetBounds(margin, toolStrip1.Height + margin, width, height);
 				panelRestored.SetBounds(0, 0, this.Width, this.Height);
 			}
