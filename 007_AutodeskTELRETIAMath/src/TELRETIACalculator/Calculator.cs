@@ -53,14 +53,12 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
         /// </summary>
         private static bool isLastNumber(ArrayList list)
         {
-            var type = "Char";
-
             if (list.Count == 0)
             {
                 return false;
             }
 
-            if (list[list.Count - 1].GetType().Name == type)
+            if (list[list.Count - 1].GetType().Name == "Char")
             {
                 return false;
             }
@@ -82,10 +80,9 @@ namespace Autodesk.TELRETIA.Math.TELRETIACalculator
             var tempstr = "";
             var previous = ' ';
 
-            var infix_converted_separator = "" + separator;
             // With "." as the separator this is a no-op. Commas are also collected into number
             // tokens, and double.Parse decides what they mean.
-            infix = infix.Replace(infix_converted_separator, ".");
+            infix = infix.Replace(separator, ".");
 
             // Characters with no case below, such as spaces, letters and "=", are skipped without
             // ending the current number, so "1 2" reads as 12.

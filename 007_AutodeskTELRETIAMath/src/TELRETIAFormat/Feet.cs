@@ -51,12 +51,12 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
         public override double Round(double val, double RoundingIncrement)
         {
             // Check for out of bounds error
-            if (val > 9223372036854775807)
+            if (val > long.MaxValue)
             {
                 return double.NaN;
             }
             
-            if (val < -9223372036854775807)
+            if (val < -long.MaxValue)
             {
                 return double.NaN;
             }
@@ -65,19 +65,19 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             // 1/192, Denom is 16, and 63.3 becomes round(63.3*16) = 1013 sixteenths.
             Design.Denom = 1/(RoundingIncrement*12);
 
-            var feetOrInches = 1/Design.Denom;
-            var radicalCompute = System.Math.Abs((long)System.Math.Round(val/feetOrInches));
+            var increment = 1/Design.Denom;
+            var parts = System.Math.Abs((long)System.Math.Round(val/increment));
 
             // 1013 sixteenths give 63 whole inches, so Feet is 5, Numer is 1013-1008 = 5 and
             // Inches is 3.
-            Design.Inches = (long)System.Math.Floor(radicalCompute/Design.Denom);
+            Design.Inches = (long)System.Math.Floor(parts/Design.Denom);
             Design.Feet = System.Math.Floor(Design.Inches/12);
             // Numer must be taken before Inches is reduced to 0-11, because it subtracts the full
             // inch count.
-            Design.Numer = System.Math.Abs(radicalCompute - Design.Inches*Design.Denom);
+            Design.Numer = System.Math.Abs(parts - Design.Inches*Design.Denom);
             Design.Inches = Design.Inches % 12;
 
-            return System.Math.Round(val/feetOrInches)*feetOrInches;
+            return System.Math.Round(val/increment)*increment;
         }
 
        /// <summary>

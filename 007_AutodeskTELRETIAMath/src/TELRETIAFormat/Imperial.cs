@@ -83,8 +83,7 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             // Splits on whitespace and drops the empty pieces, so a run of spaces or a tab counts
             // as one gap. Input that is empty or all spaces leaves nothing to join, and the
             // first-character check further down then throws.
-            var str = infix;
-            var equationElements = str.Split();
+            var equationElements = infix.Split();
             var feetAndInchesDataSet = new ArrayList();
 
             foreach (var elem in equationElements)

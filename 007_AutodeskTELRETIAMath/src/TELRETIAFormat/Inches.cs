@@ -47,14 +47,14 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
         public override double Round(double val, double RoundingIncrement)
         {
             // Check for out of bounds errors
-            if (val > 9223372036854775807)
+            if (val > long.MaxValue)
             {
                 // Values outside the long range return NaN before Design is written, so Design
                 // keeps whatever the previous call left.
                 return double.NaN;
             }
 
-            if (val < -9223372036854775807)
+            if (val < -long.MaxValue)
             {
                 return double.NaN;
             }
@@ -64,12 +64,12 @@ namespace Autodesk.TELRETIA.Math.TELRETIAFormat
             // formatted as "6 5/16\"". The fraction is not reduced, so 8/16 stays 8/16.
             Design.Denom = 1/(RoundingIncrement*12);
 
-            var incAndRemainder = 1/Design.Denom;
-            var lVal = System.Math.Abs((long) System.Math.Round(val/incAndRemainder));
-            Design.Inches = (long)System.Math.Floor(lVal/Design.Denom);
-            Design.Numer = lVal - (Design.Inches*Design.Denom);
+            var increment = 1/Design.Denom;
+            var parts = System.Math.Abs((long) System.Math.Round(val/increment));
+            Design.Inches = (long)System.Math.Floor(parts/Design.Denom);
+            Design.Numer = parts - (Design.Inches*Design.Denom);
 
-            return System.Math.Round(val/incAndRemainder)*incAndRemainder;
+            return System.Math.Round(val/increment)*increment;
         }
 
         /// <summary>
