@@ -616,7 +616,7 @@ namespace TELRETIA.Common
                 return "en-US";
             }
 
-            return Manager.GetCultureInfoName((int)this.GetLanguage());
+            return Manager.GetCultureInfoName(this.GetLanguage());
 
         }
 
