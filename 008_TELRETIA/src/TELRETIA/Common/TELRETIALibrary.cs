@@ -73,7 +73,7 @@ namespace TELRETIA.Common
         /// </summary>
         public static IWin32Window GetMainWindowForParent(TELRETIAContext Context)
         {
-            IntPtr hParent = (IntPtr)0;
+            IntPtr hParent = IntPtr.Zero;
             if (Context != null)
             {
                 Object Value = null;
@@ -85,14 +85,14 @@ namespace TELRETIA.Common
                 }
                 if (Context.Control.Parent != null)
                 {
-                    if (hParent == (IntPtr)0 || !Win32.User32.IsWindow(hParent))
+                    if (hParent == IntPtr.Zero || !Win32.User32.IsWindow(hParent))
                         hParent = Context.Control.Parent.Handle;
                 }
             }
            
             // A stale handle that is no longer a window also ends up as zero.
-            if (hParent == (IntPtr)0 || !Win32.User32.IsWindow(hParent))
-                hParent = (IntPtr)0;
+            if (hParent == IntPtr.Zero || !Win32.User32.IsWindow(hParent))
+                hParent = IntPtr.Zero;
 
             return new HWnd(hParent);
         }
