@@ -25,7 +25,7 @@ namespace TELRETIA.AREXPreferences
       {
         string Folder = new TELRETIAEnvironment().GetPath(TELRETIAEnvironment.PathType.Configuration);
         fUnits = new TELRETIAUnitEngine();
-        fUnits.LoadUnits(Path.Combine(Folder, ProductConstants.UnitsFolder + ".xml"));
+        fUnits.LoadUnits(Path.Combine(Folder, ProductConstants.UnitsFilePrefix + ".xml"));
       }
       return fUnits;
     }

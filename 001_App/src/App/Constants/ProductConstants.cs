@@ -4,13 +4,13 @@ namespace App.Constants
 {
     internal static class ProductConstants
     {
-        public const string EmptyValue = "";
-        public const string ProductYear = "2009";
-        public const long LegacyFlags = 48L;
-        public const string PolishLocale = "pl-PL";
+        public const string DedicatedCompatibleVersionName = "";
+        public const string DedicatedVersionName = "2009";
+        public const long DefaultResourceLanguage = 48L;
+        public const string DefaultResourceCulture = "pl-PL";
         public const string RxdExtension = "rxd";
         public const string RxtExtension = "rxt";
-        public const string BuildNumber = "9191";
+        public const string ServiceChannelPort = "9191";
         public const string ServiceName = "AREXService";
         /// <summary>
         /// Registry paths under HKLM. The Wow6432Node form is where 32-bit values appear on 64-bit
@@ -37,8 +37,8 @@ namespace App.Constants
         /// </summary>
         public const String AutodeskTelretiaPath = "Autodesk\\TELRETIA";
         public const string SettingsFileName = "settings.xml";
-        public const string UnitsFolder = "units";
-        public const string ApplicationSourceName = "AREX.Application";
+        public const string UnitsFilePrefix = "units";
+        public const string ApplicationServerName = "AREX.Application";
         public const string RevitName = "Revit";
         public const string StructureName = "Structure";
         public const string ArchitectureName = "Architecture";
@@ -71,13 +71,13 @@ namespace App.Constants
         public const string ExternalCommandDataName = "ExternalCommandData";
         public const string MessageName = "Message";
         /// <summary>
-        /// RCadAltName has the same value as RCadName, so the two can be swapped without a change
+        /// RCadObjectName has the same value as RCadName, so the two can be swapped without a change
         /// in behaviour.
         /// </summary>
-        public const string RCadZeroName = "RCad0";
-        public const string RCadAltName = "RCad";
-        public const string RCadACadName = "RCadACad";
-        public const string RCadRootName = "RCadRoot";
+        public const string RCadConnectionName = "RCad0";
+        public const string RCadObjectName = "RCad";
+        public const string RCadACadObjectName = "RCadACad";
+        public const string RCadRootObjectName = "RCadRoot";
         public const string BarTelretiaDatabaseFile = "bar_telretia.mdb";
         public const string RobotApplicationName = "RobotApplication";
         public const string ModuleDescriptionParameter = "TELRETIA_ModuleDescription";
