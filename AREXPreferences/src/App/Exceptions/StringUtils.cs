@@ -45,9 +45,9 @@ internal class StringUtils
 
 namespace App.Exceptions
 {
-    internal class LoggingException
+    internal class Assert
     {
-        public LoggingException(string Message) { }
+        public Assert(string Message) { }
     }
 }
 
