@@ -124,7 +124,7 @@ namespace WizardHost
                 }));
 
             XElement postBuild = document.Descendants(MSBuild + "PostBuildEvent").FirstOrDefault();
-            VSProject vsProject = Fake<VSProject>(("get_References", a => refs), ("get_TemplatePath", a => folder));
+            VSProject vsProject = Fake<VSProject>(("get_References", a => refs));
             project = Fake<Project>(
                 ("get_Object", a => vsProject),
                 ("get_ProjectItems", a => projectItems),

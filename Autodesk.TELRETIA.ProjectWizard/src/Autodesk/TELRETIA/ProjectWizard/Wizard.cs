@@ -85,7 +85,6 @@ namespace Autodesk.TELRETIA.ProjectWizard
       // Assumes a VSLangProj project; a project whose Object is not a VSProject throws an
       // InvalidCastException here.
       VSProject VSProj = (VSProject)project.Object;
-      string path = VSProj.TemplatePath;
 
       UpdateReferences(VSProj.References);
       UpdateProjectItems(project.ProjectItems);
